@@ -48,7 +48,7 @@ namespace Crestron.SimplSharp.CrestronData
 
         public ConnectionState State
         {
-            get { return _idbconnection.State; }
+            get { return (ConnectionState)_idbconnection.State; }
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace Crestron.SimplSharp.CrestronData
 
         public IDbTransaction BeginTransaction(IsolationLevel il)
         {
-            return new IDbTransactionImpl(_idbconnection.BeginTransaction(il));
+            return new IDbTransactionImpl(_idbconnection.BeginTransaction((System.Data.IsolationLevel)il));
         }
 
         public void ChangeDatabase(string databaseName)
@@ -139,7 +139,7 @@ namespace Crestron.SimplSharp.CrestronData
 
         public IsolationLevel IsolationLevel
         {
-            get { return _idbtransaction.IsolationLevel; }
+            get { return (IsolationLevel)_idbtransaction.IsolationLevel; }
         }
 
         public void Commit()
@@ -205,14 +205,14 @@ namespace Crestron.SimplSharp.CrestronData
 
         public DbType DbType
         {
-            get { return _idbdataparameter.DbType; }
-            set { _idbdataparameter.DbType = value; }
+            get { return (DbType)_idbdataparameter.DbType; }
+            set { _idbdataparameter.DbType = (System.Data.DbType)value; }
         }
 
         public ParameterDirection Direction
         {
-            get { return _idbdataparameter.Direction; }
-            set { _idbdataparameter.Direction = value; }
+            get { return (ParameterDirection)_idbdataparameter.Direction; }
+            set { _idbdataparameter.Direction = (System.Data.ParameterDirection)value; }
         }
 
         public bool IsNullable

@@ -52,7 +52,7 @@ namespace Crestron.SimplSharp.CrestronData
 
         public DataColumn(string columnName, System.Type dataType, string expr, MappingType type)
         {
-            _datacolumn = new System.Data.DataColumn(columnName, dataType, expr, type);
+            _datacolumn = new System.Data.DataColumn(columnName, dataType, expr, (System.Data.MappingType)type);
         }
 
         public bool AllowDBNull {
@@ -90,10 +90,10 @@ namespace Crestron.SimplSharp.CrestronData
 
         public virtual MappingType ColumnMapping
         {
-            get { return _datacolumn.ColumnMapping; }
+            get { return (MappingType)_datacolumn.ColumnMapping; }
             set
             {
-                _datacolumn.ColumnMapping = value;
+                _datacolumn.ColumnMapping = (System.Data.MappingType)value;
             }
         }
 
@@ -141,10 +141,10 @@ namespace Crestron.SimplSharp.CrestronData
 
         public DataSetDateTime DateTimeMode
         {
-            get { return _datacolumn.DateTimeMode; }
+            get { return (DataSetDateTime)_datacolumn.DateTimeMode; }
             set
             {
-                _datacolumn.DateTimeMode = value;
+                _datacolumn.DateTimeMode = (System.Data.DataSetDateTime)value;
             }
         }
         

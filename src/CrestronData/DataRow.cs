@@ -78,7 +78,7 @@ namespace Crestron.SimplSharp.CrestronData
 
         public DataRowState RowState {
             get {
-                return _datarow.RowState;
+                return (DataRowState)_datarow.RowState;
             }
         }
         
@@ -188,7 +188,7 @@ namespace Crestron.SimplSharp.CrestronData
             get {
                 try
                 {
-                    return _datarow[column._datacolumn, version];
+                    return _datarow[column._datacolumn, (System.Data.DataRowVersion)version];
                 }
                 catch (Exception ex)
                 {
@@ -202,7 +202,7 @@ namespace Crestron.SimplSharp.CrestronData
             get {
                 try
                 {
-                    return _datarow[columnIndex, version];
+                    return _datarow[columnIndex, (System.Data.DataRowVersion)version];
                 }
                 catch (Exception ex)
                 {
@@ -216,7 +216,7 @@ namespace Crestron.SimplSharp.CrestronData
             get {
                 try
                 {
-                    return _datarow[columnName, version];
+                    return _datarow[columnName, (System.Data.DataRowVersion)version];
                 }
                 catch (Exception ex)
                 {
@@ -337,7 +337,7 @@ namespace Crestron.SimplSharp.CrestronData
         public DataRow[] GetChildRows(DataRelation relation, DataRowVersion version) {
             try
             {
-                return _datarow.GetChildRows(relation == null ? null : relation._datarelation, version).Select(x => new DataRow(x)).ToArray();
+                return _datarow.GetChildRows(relation == null ? null : relation._datarelation, (System.Data.DataRowVersion)version).Select(x => new DataRow(x)).ToArray();
             }
             catch (Exception ex)
             {
@@ -349,7 +349,7 @@ namespace Crestron.SimplSharp.CrestronData
         public DataRow[] GetChildRows(string relationName, DataRowVersion version) {
             try
             {
-                return _datarow.GetChildRows(relationName, version).Select(x => new DataRow(x)).ToArray();
+                return _datarow.GetChildRows(relationName, (System.Data.DataRowVersion)version).Select(x => new DataRow(x)).ToArray();
             }
             catch (Exception ex)
             {
@@ -414,7 +414,7 @@ namespace Crestron.SimplSharp.CrestronData
         public DataRow GetParentRow(DataRelation relation, DataRowVersion version) {
             try
             {
-                System.Data.DataRow dataRow = _datarow.GetParentRow(relation == null ? null : relation._datarelation, version);
+                System.Data.DataRow dataRow = _datarow.GetParentRow(relation == null ? null : relation._datarelation, (System.Data.DataRowVersion)version);
                 return dataRow == null ? null : new DataRow(dataRow);
             }
             catch (Exception ex)
@@ -427,7 +427,7 @@ namespace Crestron.SimplSharp.CrestronData
         public DataRow GetParentRow(string relationName, DataRowVersion version) {
             try
             {
-                System.Data.DataRow dataRow = _datarow.GetParentRow(relationName, version);
+                System.Data.DataRow dataRow = _datarow.GetParentRow(relationName, (System.Data.DataRowVersion)version);
                 return dataRow == null ? null : new DataRow(dataRow);
             }
             catch (Exception ex)
@@ -464,7 +464,7 @@ namespace Crestron.SimplSharp.CrestronData
         public DataRow[] GetParentRows(DataRelation relation, DataRowVersion version) {
             try
             {
-                return _datarow.GetParentRows(relation == null ? null : relation._datarelation, version).Select(x => new DataRow(x)).ToArray();
+                return _datarow.GetParentRows(relation == null ? null : relation._datarelation, (System.Data.DataRowVersion)version).Select(x => new DataRow(x)).ToArray();
             }
             catch (Exception ex)
             {
@@ -476,7 +476,7 @@ namespace Crestron.SimplSharp.CrestronData
         public DataRow[] GetParentRows(string relationName, DataRowVersion version) {
             try
             {
-                return _datarow.GetParentRows(relationName, version).Select(x => new DataRow(x)).ToArray();
+                return _datarow.GetParentRows(relationName, (System.Data.DataRowVersion)version).Select(x => new DataRow(x)).ToArray();
             }
             catch (Exception ex)
             {
@@ -486,7 +486,7 @@ namespace Crestron.SimplSharp.CrestronData
         
 
         public bool HasVersion(DataRowVersion version) {
-            return _datarow.HasVersion(version);
+            return _datarow.HasVersion((System.Data.DataRowVersion)version);
         }
         
 
@@ -506,7 +506,7 @@ namespace Crestron.SimplSharp.CrestronData
        
 
         public bool IsNull(DataColumn column, DataRowVersion version) {
-            return _datarow.IsNull(column._datacolumn, version);
+            return _datarow.IsNull(column._datacolumn, (System.Data.DataRowVersion)version);
         }
        
 

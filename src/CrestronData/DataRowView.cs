@@ -44,7 +44,7 @@ namespace Crestron.SimplSharp.CrestronData
 		}
 
 		public DataRowVersion RowVersion {
-			get { return _datarowview.RowVersion; }
+			get { return (DataRowVersion)_datarowview.RowVersion; }
 		}
 
 		public System.Object this[System.Int32 ndx] {

@@ -244,7 +244,7 @@ namespace Crestron.SimplSharp.CrestronData
         }
         public Crestron.SimplSharp.CrestronData.DataSet GetChanges(DataRowState rowStates)
         {
-            System.Data.DataSet ds = _dataset.GetChanges(rowStates);
+            System.Data.DataSet ds = _dataset.GetChanges((System.Data.DataRowState)rowStates);
             if (ds != null)
             {
                 return new DataSet(ds);
@@ -258,24 +258,24 @@ namespace Crestron.SimplSharp.CrestronData
         }
         public bool HasChanges(DataRowState rowStates)
         {
-            return _dataset.HasChanges(rowStates);
+            return _dataset.HasChanges((System.Data.DataRowState)rowStates);
         }
 
         public void Load(IDataReader reader, LoadOption loadOption, params DataTable[] tables)
         {
             // A null array or null elements are passed through so the inner Load applies its own
             // rules for them.
-            _dataset.Load((System.Data.IDataReader)reader, loadOption, tables == null ? null : tables.Select(x => x == null ? null : x._datatable).ToArray());
+            _dataset.Load((System.Data.IDataReader)reader.InnerObject, (System.Data.LoadOption)loadOption, tables == null ? null : tables.Select(x => x == null ? null : x._datatable).ToArray());
         }
         public void Load(IDataReader reader, LoadOption loadOption, params string[] tables)
         {
-            _dataset.Load((System.Data.IDataReader)reader, loadOption, tables);
+            _dataset.Load((System.Data.IDataReader)reader.InnerObject, (System.Data.LoadOption)loadOption, tables);
         }
         public virtual void Load(IDataReader reader, LoadOption loadOption, FillErrorEventHandler errorHandler, params DataTable[] tables)
         {
             // The inner callback is always attached; it forwards only when a handler was supplied,
             // wrapping the event arguments.
-            _dataset.Load((System.Data.IDataReader)reader, loadOption, new System.Data.FillErrorEventHandler((s, a) =>
+            _dataset.Load((System.Data.IDataReader)reader.InnerObject, (System.Data.LoadOption)loadOption, new System.Data.FillErrorEventHandler((s, a) =>
             {
                 if (errorHandler != null)
                 {
@@ -318,19 +318,19 @@ namespace Crestron.SimplSharp.CrestronData
             Crestron.SimplSharp.CrestronData.MissingSchemaAction missingSchemaAction)
         {
             _dataset.Merge(rows.Select(x => x == null ? null : x._datarow).ToArray(), preserveChanges, 
-                missingSchemaAction);
+                (System.Data.MissingSchemaAction)missingSchemaAction);
         }
 
         public void Merge(Crestron.SimplSharp.CrestronData.DataSet dataSet, bool preserveChanges, 
             Crestron.SimplSharp.CrestronData.MissingSchemaAction missingSchemaAction)
         {
-            _dataset.Merge((System.Data.DataSet)dataSet.InnerObject, preserveChanges, missingSchemaAction);
+            _dataset.Merge((System.Data.DataSet)dataSet.InnerObject, preserveChanges, (System.Data.MissingSchemaAction)missingSchemaAction);
         }
 
         public void Merge(Crestron.SimplSharp.CrestronData.DataTable table, bool preserveChanges, 
             Crestron.SimplSharp.CrestronData.MissingSchemaAction missingSchemaAction)
         {
-            _dataset.Merge((System.Data.DataTable)table.InnerObject, preserveChanges, missingSchemaAction);
+            _dataset.Merge((System.Data.DataTable)table.InnerObject, preserveChanges, (System.Data.MissingSchemaAction)missingSchemaAction);
         }
 
         public virtual void RejectChanges()

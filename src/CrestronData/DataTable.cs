@@ -597,7 +597,7 @@ namespace Crestron.SimplSharp.CrestronData
 
         public DataTable GetChanges(DataRowState rowStates)
         {
-            System.Data.DataTable dt = _datatable.GetChanges(rowStates);
+            System.Data.DataTable dt = _datatable.GetChanges((System.Data.DataRowState)rowStates);
             return dt != null ? new CrestronData.DataTable(dt) : null;
         }
 
@@ -677,14 +677,14 @@ namespace Crestron.SimplSharp.CrestronData
 
         public void Load(IDataReader reader, LoadOption loadOption)
         {
-            _datatable.Load((System.Data.IDataReader)reader.InnerObject, loadOption);
+            _datatable.Load((System.Data.IDataReader)reader.InnerObject, (System.Data.LoadOption)loadOption);
         }
 
         public virtual void Load(IDataReader reader, LoadOption loadOption, FillErrorEventHandler errorHandler)
         {
             // Errors are relayed only while a handler is given. With a null handler the callback
             // does nothing, so fill errors are ignored, not thrown.
-            _datatable.Load((System.Data.IDataReader)reader.InnerObject, loadOption, (s, a) =>
+            _datatable.Load((System.Data.IDataReader)reader.InnerObject, (System.Data.LoadOption)loadOption, (s, a) =>
             {
                 if (errorHandler != null)
                 {
@@ -710,7 +710,7 @@ namespace Crestron.SimplSharp.CrestronData
 
         public DataRow LoadDataRow(object[] values, LoadOption loadOption)
         {
-            return new CrestronData.DataRow(_datatable.LoadDataRow(values, loadOption));
+            return new CrestronData.DataRow(_datatable.LoadDataRow(values, (System.Data.LoadOption)loadOption));
         }
 
         public void Merge(DataTable table)
@@ -726,7 +726,7 @@ namespace Crestron.SimplSharp.CrestronData
 
         public void Merge(DataTable table, bool preserveChanges, MissingSchemaAction missingSchemaAction)
         {
-            _datatable.Merge(table._datatable, preserveChanges, missingSchemaAction);
+            _datatable.Merge(table._datatable, preserveChanges, (System.Data.MissingSchemaAction)missingSchemaAction);
         }
 
         public DataRow NewRow()
@@ -763,7 +763,7 @@ namespace Crestron.SimplSharp.CrestronData
 
         public DataRow[] Select(string filterExpression, string sort, DataViewRowState recordStates)
         {
-            return _datatable.Select(filterExpression, sort, recordStates).Select(x => new DataRow(x)).ToArray();
+            return _datatable.Select(filterExpression, sort, (System.Data.DataViewRowState)recordStates).Select(x => new DataRow(x)).ToArray();
         }
 
         public override string ToString()

@@ -37,7 +37,7 @@ namespace Crestron.SimplSharp.CrestronData
         public DataView(Crestron.SimplSharp.CrestronData.DataTable table, string RowFilter, string Sort, Crestron.SimplSharp.CrestronData.DataViewRowState RowState)
         {
             // Unlike the single-argument constructor, this one throws on a null table.
-            _dataview = new System.Data.DataView(table._datatable, RowFilter, Sort, RowState);
+            _dataview = new System.Data.DataView(table._datatable, RowFilter, Sort, (System.Data.DataViewRowState)RowState);
         }
         public bool AllowDelete
         {
@@ -85,8 +85,8 @@ namespace Crestron.SimplSharp.CrestronData
         }
         public Crestron.SimplSharp.CrestronData.DataViewRowState RowStateFilter
         {
-            get { return _dataview.RowStateFilter; }
-            set { _dataview.RowStateFilter = value; }
+            get { return (DataViewRowState)_dataview.RowStateFilter; }
+            set { _dataview.RowStateFilter = (System.Data.DataViewRowState)value; }
         }
         public string Sort
         {

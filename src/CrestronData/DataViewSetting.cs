@@ -49,8 +49,8 @@ namespace Crestron.SimplSharp.CrestronData
 		}
 
 		public DataViewRowState RowStateFilter {
-			get { return _dataviewsetting.RowStateFilter; }
-			set { _dataviewsetting.RowStateFilter = value; }
+			get { return (DataViewRowState)_dataviewsetting.RowStateFilter; }
+			set { _dataviewsetting.RowStateFilter = (System.Data.DataViewRowState)value; }
 		}
 
 		public System.String Sort {

@@ -81,7 +81,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			try
 			{
-				_foreignkeyconstraint = new System.Data.ForeignKeyConstraint(constraintName, parentTableName, parentColumnNames, childColumnNames, acceptRejectRule, deleteRule, updateRule);
+				_foreignkeyconstraint = new System.Data.ForeignKeyConstraint(constraintName, parentTableName, parentColumnNames, childColumnNames, (System.Data.AcceptRejectRule)acceptRejectRule, (System.Data.Rule)deleteRule, (System.Data.Rule)updateRule);
 			}
 			catch (Exception e)
 			{
@@ -93,7 +93,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			try
 			{
-			_foreignkeyconstraint = new System.Data.ForeignKeyConstraint(constraintName, parentTableName, parentTableNamespace, parentColumnNames, childColumnNames, acceptRejectRule, deleteRule, updateRule);
+			_foreignkeyconstraint = new System.Data.ForeignKeyConstraint(constraintName, parentTableName, parentTableNamespace, parentColumnNames, childColumnNames, (System.Data.AcceptRejectRule)acceptRejectRule, (System.Data.Rule)deleteRule, (System.Data.Rule)updateRule);
 			}
 			catch (Exception e)
 			{
@@ -134,8 +134,8 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public virtual AcceptRejectRule AcceptRejectRule
 		{
-			get { return _foreignkeyconstraint.AcceptRejectRule; }
-			set { _foreignkeyconstraint.AcceptRejectRule = value; }
+			get { return (AcceptRejectRule)_foreignkeyconstraint.AcceptRejectRule; }
+			set { _foreignkeyconstraint.AcceptRejectRule = (System.Data.AcceptRejectRule)value; }
 		}
 
 		public virtual DataColumn[] Columns
@@ -150,8 +150,8 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public virtual Rule DeleteRule
 		{
-			get { return _foreignkeyconstraint.DeleteRule;}
-			set { _foreignkeyconstraint.DeleteRule = value; }
+			get { return (Rule)_foreignkeyconstraint.DeleteRule;}
+			set { _foreignkeyconstraint.DeleteRule = (System.Data.Rule)value; }
 		}
 
 		public virtual DataColumn[] RelatedColumns
@@ -180,8 +180,8 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public virtual Rule UpdateRule
 		{
-			get { return _foreignkeyconstraint.UpdateRule;}
-			set { _foreignkeyconstraint.UpdateRule = value; }
+			get { return (Rule)_foreignkeyconstraint.UpdateRule;}
+			set { _foreignkeyconstraint.UpdateRule = (System.Data.Rule)value; }
 		}
 
 		public override bool Equals(object key)

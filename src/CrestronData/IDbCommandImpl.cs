@@ -34,8 +34,8 @@ namespace Crestron.SimplSharp.CrestronData
 		}
 
 		public CommandType CommandType {
-			get { return _idbcommand.CommandType; }
-			set { _idbcommand.CommandType = value; }
+			get { return (CommandType)_idbcommand.CommandType; }
+			set { _idbcommand.CommandType = (System.Data.CommandType)value; }
 		}
 
 		public IDbConnection Connection {
@@ -66,8 +66,8 @@ namespace Crestron.SimplSharp.CrestronData
 		}
 
 		public UpdateRowSource UpdatedRowSource {
-			get { return _idbcommand.UpdatedRowSource; }
-			set { _idbcommand.UpdatedRowSource = value; }
+			get { return (UpdateRowSource)_idbcommand.UpdatedRowSource; }
+			set { _idbcommand.UpdatedRowSource = (System.Data.UpdateRowSource)value; }
 		}
 
 		public void Cancel() { _idbcommand.Cancel(); }
@@ -77,7 +77,7 @@ namespace Crestron.SimplSharp.CrestronData
 		/// The returned reader wraps the one from the command and must be disposed by the caller.
 		/// </summary>
 		public IDataReader ExecuteReader() { return new IDataReaderImpl(_idbcommand.ExecuteReader()); }
-		public IDataReader ExecuteReader(CommandBehavior behavior) { return new IDataReaderImpl(_idbcommand.ExecuteReader(behavior)); }
+		public IDataReader ExecuteReader(CommandBehavior behavior) { return new IDataReaderImpl(_idbcommand.ExecuteReader((System.Data.CommandBehavior)behavior)); }
 		public System.Object ExecuteScalar() { return _idbcommand.ExecuteScalar(); }
 		public void Prepare() { _idbcommand.Prepare(); }
 		/// <summary>

@@ -27,14 +27,14 @@ namespace Crestron.SimplSharp.CrestronData
 		/// The states are stored as given, so passing them in the wrong order reverses the reported
 		/// transition.
 		/// </summary>
-		public StateChangeEventArgs(ConnectionState originalState, ConnectionState currentState) { _statechangeeventargs = new System.Data.StateChangeEventArgs(originalState, currentState); }
+		public StateChangeEventArgs(ConnectionState originalState, ConnectionState currentState) { _statechangeeventargs = new System.Data.StateChangeEventArgs((System.Data.ConnectionState)originalState, (System.Data.ConnectionState)currentState); }
 
 		public ConnectionState CurrentState {
-			get { return _statechangeeventargs.CurrentState; }
+			get { return (ConnectionState)_statechangeeventargs.CurrentState; }
 		}
 
 		public ConnectionState OriginalState {
-			get { return _statechangeeventargs.OriginalState; }
+			get { return (ConnectionState)_statechangeeventargs.OriginalState; }
 		}
 
 

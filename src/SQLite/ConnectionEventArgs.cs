@@ -38,7 +38,7 @@ namespace Crestron.SimplSharp.SQLite
 
         public SQLiteConnectionEventType EventType
         {
-            get { return _connectioneventargs.EventType; }
+            get { return (SQLiteConnectionEventType)_connectioneventargs.EventType; }
         }
 
         public StateChangeEventArgs EventArgs

@@ -10,7 +10,7 @@ namespace Crestron.SimplSharp.SQLite
     /// <summary>
     /// Crestron 'safe' implementation of .NET's SQLiteCommand
     /// </summary>
-    public sealed class SQLiteCommand : DbCommand, ICloneable
+    public sealed partial class SQLiteCommand : DbCommand, ICloneable
     {
         /// <summary>
         /// This is the wrapped library command. Every member forwards to it, so it must be set
@@ -192,11 +192,11 @@ namespace Crestron.SimplSharp.SQLite
         {
             get
             {
-                return _sqlitecommand.CommandType;
+                return (CommandType)_sqlitecommand.CommandType;
             }
             set
             {
-                _sqlitecommand.CommandType = value;
+                _sqlitecommand.CommandType = (System.Data.CommandType)value;
             }
         }
         /// <summary>
@@ -317,7 +317,7 @@ namespace Crestron.SimplSharp.SQLite
             // handled here.
             try
             {
-                return System.Data.SQLite.SQLiteCommand.Execute(commandText, executeType, connStr, args);
+                return System.Data.SQLite.SQLiteCommand.Execute(commandText, (System.Data.SQLite.SQLiteExecuteType)executeType, connStr, args);
             }
             catch (Exception e)
             {
@@ -363,7 +363,7 @@ namespace Crestron.SimplSharp.SQLite
 
             try
             {
-                return System.Data.SQLite.SQLiteCommand.Execute(commandText, executeType, commandBehavior, connStr, args);
+                return System.Data.SQLite.SQLiteCommand.Execute(commandText, (System.Data.SQLite.SQLiteExecuteType)executeType, (System.Data.CommandBehavior)commandBehavior, connStr, args);
             }
             catch (Exception e)
             {
@@ -378,7 +378,7 @@ namespace Crestron.SimplSharp.SQLite
         {
             try
             {
-                return new SQLiteDataReader(_sqlitecommand.ExecuteReader(behavior));
+                return new SQLiteDataReader(_sqlitecommand.ExecuteReader((System.Data.CommandBehavior)behavior));
             }
             catch (Exception e)
             {
@@ -422,7 +422,7 @@ namespace Crestron.SimplSharp.SQLite
         {
             try
             {
-                return _sqlitecommand.ExecuteNonQuery(behavior);
+                return _sqlitecommand.ExecuteNonQuery((System.Data.CommandBehavior)behavior);
             }
             catch (Exception e)
             {
@@ -451,7 +451,7 @@ namespace Crestron.SimplSharp.SQLite
         {
             try
             {
-                return _sqlitecommand.ExecuteScalar(behavior);
+                return _sqlitecommand.ExecuteScalar((System.Data.CommandBehavior)behavior);
             }
             catch (Exception e)
             {
@@ -483,7 +483,7 @@ namespace Crestron.SimplSharp.SQLite
             {
                 try
                 {
-                    return _sqlitecommand.UpdatedRowSource;
+                    return (UpdateRowSource)_sqlitecommand.UpdatedRowSource;
                 }
                 catch (Exception e)
                 {
@@ -494,7 +494,7 @@ namespace Crestron.SimplSharp.SQLite
             {
                 try
                 {
-                    _sqlitecommand.UpdatedRowSource = value;
+                    _sqlitecommand.UpdatedRowSource = (System.Data.UpdateRowSource)value;
                 }
                 catch (Exception e)
                 {
@@ -578,7 +578,7 @@ namespace Crestron.SimplSharp.SQLite
 
         protected internal override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
-            return new SQLiteDataReader(_sqlitecommand.ExecuteReader(behavior));
+            return new SQLiteDataReader(_sqlitecommand.ExecuteReader((System.Data.CommandBehavior)behavior));
         }
         #endregion
     }

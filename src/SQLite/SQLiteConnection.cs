@@ -207,7 +207,7 @@ namespace Crestron.SimplSharp.SQLite
 		{
 			try
 			{
-				return _sqliteconnection.AddTypeMapping(typeName, dataType, primary);
+				return _sqliteconnection.AddTypeMapping(typeName, (System.Data.DbType)dataType, primary);
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
@@ -282,7 +282,7 @@ namespace Crestron.SimplSharp.SQLite
 		{
 			try
 			{
-				return new SQLiteTransaction(_sqliteconnection.BeginTransaction(isolationLevel));
+				return new SQLiteTransaction(_sqliteconnection.BeginTransaction((System.Data.IsolationLevel)isolationLevel));
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
@@ -651,7 +651,7 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				try
 				{
-					return _sqliteconnection.State;
+					return (ConnectionState)_sqliteconnection.State;
 				} catch (Exception ex)
 				{
 					throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
@@ -949,7 +949,7 @@ namespace Crestron.SimplSharp.SQLite
 		/// </summary>
 		protected internal override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
 		{
-			return new SQLiteTransaction(_sqliteconnection.BeginTransaction(isolationLevel));
+			return new SQLiteTransaction(_sqliteconnection.BeginTransaction((System.Data.IsolationLevel)isolationLevel));
 		}
 		
 		protected internal override DbCommand CreateDbCommand()

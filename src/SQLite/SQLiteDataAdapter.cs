@@ -1,8 +1,8 @@
 using System;
 using drSql = System.Data.SQLite;
 using Cd = Crestron.SimplSharp.CrestronData;
-using Cdt = Crestron.SimplSharp.CrestronData.Target;
 using CdCommon = Crestron.SimplSharp.CrestronData.Common;
+using static Crestron.SimplSharp.CrestronData.SystemExceptionExtensions;
 using System.Data;
 using System.Linq;
 
@@ -407,13 +407,13 @@ namespace Crestron.SimplSharp.SQLite
       {
          get
          {
-            // Passed through without a cast, so the platform LoadOption must be the System.Data
-            // type or convertible to it implicitly.
-            return _sqlitedataadapter.FillLoadOption;
+            // Cast by numeric value in both directions, so the platform LoadOption and the
+            // System.Data type must share member values.
+            return (Cd.LoadOption)_sqlitedataadapter.FillLoadOption;
          }
          set
          {
-            _sqlitedataadapter.FillLoadOption = value;
+            _sqlitedataadapter.FillLoadOption = (System.Data.LoadOption)value;
          }
       }
       //////////////////////////////////////////////////////////
@@ -433,10 +433,10 @@ namespace Crestron.SimplSharp.SQLite
       {
          try
          {
-            // Each System.Data table is converted to the platform DataTable through the cast
-            // defined on that type. The array keeps the provider's order.
+            // Each System.Data table is wrapped in a platform DataTable. The array keeps the
+            // provider's order.
             return _sqlitedataadapter.FillSchema((System.Data.DataSet)dataSet.InnerObject, (System.Data.SchemaType)schemaType).Cast<System.Data.DataTable>()
-               .Select(t => (Cd.DataTable)t).ToArray();
+               .Select(t => new Cd.DataTable(t)).ToArray();
          }
          catch (global::System.Exception ex)
          {
@@ -748,7 +748,7 @@ namespace Crestron.SimplSharp.SQLite
          try
          {
             return _sqlitedataadapter.FillSchema((System.Data.DataSet)dataSet.InnerObject, (System.Data.SchemaType)schemaType, srcTable)
-                .Cast<System.Data.DataTable>().Select(d => (Cd.DataTable)d).ToArray();
+                .Cast<System.Data.DataTable>().Select(d => new Cd.DataTable(d)).ToArray();
          }
          catch (global::System.Exception ex)
          {
@@ -768,9 +768,9 @@ namespace Crestron.SimplSharp.SQLite
       {
          try
          {
-            // Each provider parameter is cast to this library's SQLiteParameter. Elements of any
+            // Each provider parameter is wrapped in this library's SQLiteParameter. Elements of any
             // other type make the cast throw, and that is logged below.
-            return _sqlitedataadapter.GetFillParameters().Cast<SQLiteParameter>().ToArray();
+            return _sqlitedataadapter.GetFillParameters().Select(p => (Cd.IDataParameter)new SQLiteParameter((drSql.SQLiteParameter)p)).ToArray();
          }
          catch (global::System.Exception ex)
          {
@@ -793,9 +793,9 @@ namespace Crestron.SimplSharp.SQLite
       {
          try
          {
-            // The rows are cast element by element to System.Data.DataRow. An element that does
-            // not convert throws InvalidCastException before any row is sent.
-            return _sqlitedataadapter.Update(dataRows.Cast<System.Data.DataRow>().ToArray());
+            // The rows are unwrapped element by element to System.Data.DataRow. A null element
+            // throws before any row is sent.
+            return _sqlitedataadapter.Update(dataRows.Select(r => (System.Data.DataRow)r.InnerObject).ToArray());
          }
          catch (global::System.Exception ex)
          {

@@ -2,6 +2,7 @@ using System;
 using drSql = System.Data.SQLite;
 using Cd = Crestron.SimplSharp.CrestronData;
 using CdCommon = Crestron.SimplSharp.CrestronData.Common;
+using static Crestron.SimplSharp.CrestronData.SystemExceptionExtensions;
 
 namespace Crestron.SimplSharp.SQLite
 {
@@ -103,9 +104,9 @@ namespace Crestron.SimplSharp.SQLite
       {
          get
          {
-            // Returned without an explicit cast, so the provider's IsolationLevel must convert
-            // implicitly to the platform type.
-            return _sqlitetransaction.IsolationLevel;
+            // Cast by numeric value, so the provider's IsolationLevel and the platform type must
+            // share member values.
+            return (Cd.IsolationLevel)_sqlitetransaction.IsolationLevel;
          }
       }
       //////////////////////////////////////////////////////////

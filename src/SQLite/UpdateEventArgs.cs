@@ -46,7 +46,7 @@ namespace Crestron.SimplSharp.SQLite
         public UpdateEventType Event
         {
             // Relies on UpdateEventType sharing the engine's numeric values.
-            get { return _updateeventargs.Event; }
+            get { return (UpdateEventType)_updateeventargs.Event; }
         }
 
         public long RowId

@@ -267,7 +267,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		{
 			// A null collection is passed through as null rather than dereferenced, so the static
 			// lookup still runs and applies mappingAction on its own.
-			System.Data.Common.DataTableMapping result = System.Data.Common.DataTableMappingCollection.GetTableMappingBySchemaAction(tableMappings == null ? null : (System.Data.Common.DataTableMappingCollection)tableMappings.InnerObject, sourceTable, dataSetTable, mappingAction);
+			System.Data.Common.DataTableMapping result = System.Data.Common.DataTableMappingCollection.GetTableMappingBySchemaAction(tableMappings == null ? null : (System.Data.Common.DataTableMappingCollection)tableMappings.InnerObject, sourceTable, dataSetTable, (System.Data.MissingMappingAction)mappingAction);
 
 			// A null result, which depends on mappingAction, is returned as null instead of being
 			// wrapped, so callers can test for a missing mapping.
@@ -608,7 +608,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		{
 			// Only command is null-checked; a null dataRow or tableMapping throws here when its
 			// inner object is read.
-			_rowupdatedeventargs = new System.Data.Common.RowUpdatedEventArgs((System.Data.DataRow)dataRow.InnerObject, command == null ? null : (System.Data.IDbCommand)command.InnerObject, statementType, (System.Data.Common.DataTableMapping)tableMapping.InnerObject);
+			_rowupdatedeventargs = new System.Data.Common.RowUpdatedEventArgs((System.Data.DataRow)dataRow.InnerObject, command == null ? null : (System.Data.IDbCommand)command.InnerObject, (System.Data.StatementType)statementType, (System.Data.Common.DataTableMapping)tableMapping.InnerObject);
 		}
 
 		/// <summary>
@@ -675,7 +675,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <value>One of the StatementType values that specifies the type of query executed.</value>
 		public StatementType StatementType
 		{
-			get { return _rowupdatedeventargs.StatementType; }
+			get { return (StatementType)_rowupdatedeventargs.StatementType; }
 		}
 
 		/// <summary>
@@ -684,8 +684,8 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <value>One of the UpdateStatus values.</value>
 		public UpdateStatus Status
 		{
-			get { return _rowupdatedeventargs.Status; }
-			set { _rowupdatedeventargs.Status = value; }
+			get { return (UpdateStatus)_rowupdatedeventargs.Status; }
+			set { _rowupdatedeventargs.Status = (System.Data.UpdateStatus)value; }
 		}
 
 		/// <summary>
@@ -759,7 +759,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		public RowUpdatingEventArgs(DataRow dataRow, IDbCommand command, StatementType statementType, DataTableMapping tableMapping)
 		{
 			// Only command may be null; dataRow and tableMapping must be non-null to unwrap.
-			_rowupdatingeventargs = new System.Data.Common.RowUpdatingEventArgs((System.Data.DataRow)dataRow.InnerObject, command == null ? null : (System.Data.IDbCommand)command.InnerObject, statementType, (System.Data.Common.DataTableMapping)tableMapping.InnerObject);
+			_rowupdatingeventargs = new System.Data.Common.RowUpdatingEventArgs((System.Data.DataRow)dataRow.InnerObject, command == null ? null : (System.Data.IDbCommand)command.InnerObject, (System.Data.StatementType)statementType, (System.Data.Common.DataTableMapping)tableMapping.InnerObject);
 		}
 
 		/// <summary>
@@ -807,7 +807,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <value>One of the <see cref="T:System.Data.StatementType"/> values that specifies the type of query executed.</value>
 		public StatementType StatementType
 		{
-			get { return _rowupdatingeventargs.StatementType; }
+			get { return (StatementType)_rowupdatingeventargs.StatementType; }
 		}
 
 		/// <summary>
@@ -816,8 +816,8 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <value>One of the UpdateStatus values.</value>
 		public UpdateStatus Status
 		{
-			get { return _rowupdatingeventargs.Status; }
-			set { _rowupdatingeventargs.Status = value; }
+			get { return (UpdateStatus)_rowupdatingeventargs.Status; }
+			set { _rowupdatingeventargs.Status = (System.Data.UpdateStatus)value; }
 		}
 
 		/// <summary>
