@@ -317,7 +317,9 @@ namespace Crestron.SimplSharp.SQLite
             // handled here.
             try
             {
-                return System.Data.SQLite.SQLiteCommand.Execute(commandText, (System.Data.SQLite.SQLiteExecuteType)executeType, connStr, args);
+                // A reader comes back wrapped, as ExecuteReader's does; other results as they are.
+                object result = System.Data.SQLite.SQLiteCommand.Execute(commandText, (System.Data.SQLite.SQLiteExecuteType)executeType, connStr, args);
+                return result is System.Data.SQLite.SQLiteDataReader reader ? new SQLiteDataReader(reader) : result;
             }
             catch (Exception e)
             {
@@ -363,7 +365,9 @@ namespace Crestron.SimplSharp.SQLite
 
             try
             {
-                return System.Data.SQLite.SQLiteCommand.Execute(commandText, (System.Data.SQLite.SQLiteExecuteType)executeType, (System.Data.CommandBehavior)commandBehavior, connStr, args);
+                // A reader comes back wrapped, as ExecuteReader's does; other results as they are.
+                object result = System.Data.SQLite.SQLiteCommand.Execute(commandText, (System.Data.SQLite.SQLiteExecuteType)executeType, (System.Data.CommandBehavior)commandBehavior, connStr, args);
+                return result is System.Data.SQLite.SQLiteDataReader reader ? new SQLiteDataReader(reader) : result;
             }
             catch (Exception e)
             {

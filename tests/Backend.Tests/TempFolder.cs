@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Crestron.SimplSharp.SQLite;
 
 namespace Backend.Tests
 {
@@ -19,6 +20,27 @@ namespace Backend.Tests
         public string File(string name)
         {
             return System.IO.Path.Combine(Path, name);
+        }
+
+        /// <summary>
+        /// The connection string of a database file in this folder.
+        /// </summary>
+        public string ConnectionString(string name = "a.db")
+        {
+            return "Data Source=" + File(name) + ";Version=3";
+        }
+
+        /// <summary>
+        /// An open connection to a database file in this folder, with a table T (Id, Name, Score)
+        /// holding the rows (1, 'one', 1.5) and (2, 'two', NULL).
+        /// </summary>
+        public SQLiteConnection OpenWithTable(string name = "a.db")
+        {
+            var conn = new SQLiteConnection(ConnectionString(name));
+            conn.Open();
+            new SQLiteCommand("CREATE TABLE T (Id INTEGER PRIMARY KEY, Name TEXT, Score REAL);" +
+                "INSERT INTO T VALUES (1, 'one', 1.5); INSERT INTO T VALUES (2, 'two', NULL)", conn).ExecuteNonQuery();
+            return conn;
         }
 
         public void Dispose()
