@@ -8,13 +8,13 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// Not run beside other tests: one of them switches the process-wide logging flag and
-    /// captures standard error.
+    /// Tests of process-wide state (the logging flag, standard error, the static Changed event)
+    /// run alone, not beside other tests.
     /// </summary>
-    [CollectionDefinition("Logging", DisableParallelization = true)]
-    public class LoggingCollection { }
+    [CollectionDefinition("Serial", DisableParallelization = true)]
+    public class SerialCollection { }
 
-    [Collection("Logging")]
+    [Collection("Serial")]
     public class ErrorTests
     {
         [Fact]
