@@ -768,9 +768,12 @@ namespace Crestron.SimplSharp.SQLite
       {
          try
          {
-            // Each provider parameter is wrapped in this library's SQLiteParameter. Elements of any
-            // other type make the cast throw, and that is logged below.
-            return _sqlitedataadapter.GetFillParameters().Select(p => (Cd.IDataParameter)new SQLiteParameter((drSql.SQLiteParameter)p)).ToArray();
+            // The select command's parameters, which the provider's own GetFillParameters would
+            // return but cannot copy out, are each wrapped in this library's SQLiteParameter.
+            // With no select command there are none.
+            drSql.SQLiteCommand select = _sqlitedataadapter.SelectCommand;
+            if (select == null) return new Cd.IDataParameter[0];
+            return select.Parameters.Cast<drSql.SQLiteParameter>().Select(p => (Cd.IDataParameter)new SQLiteParameter(p)).ToArray();
          }
          catch (global::System.Exception ex)
          {
