@@ -119,10 +119,9 @@ namespace Crestron.SimplSharp.SQLite
         {
             try
             {
-                // Both the connection and the transaction are unwrapped here, so a null
-                // transaction fails inside the try. The Transaction setter instead maps null to
-                // null.
-                _sqlitecommand = new System.Data.SQLite.SQLiteCommand(commandText, (System.Data.SQLite.SQLiteConnection)connection.InnerObject, (System.Data.SQLite.SQLiteTransaction)transaction.InnerObject);
+                // Both the connection and the transaction are unwrapped here; a null transaction
+                // maps to null, as in the Transaction setter.
+                _sqlitecommand = new System.Data.SQLite.SQLiteCommand(commandText, (System.Data.SQLite.SQLiteConnection)connection.InnerObject, transaction == null ? null : (System.Data.SQLite.SQLiteTransaction)transaction.InnerObject);
             }
             catch (Exception e)
             {
@@ -529,8 +528,8 @@ namespace Crestron.SimplSharp.SQLite
         {
             try
             {
-                // This returns the library's own clone, not an instance of this wrapper class.
-                return _sqlitecommand.Clone();
+                // The library's clone is wrapped, so the result casts to this class.
+                return new SQLiteCommand((System.Data.SQLite.SQLiteCommand)_sqlitecommand.Clone());
             }
             catch (Exception e)
             {

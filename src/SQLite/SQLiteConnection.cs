@@ -170,12 +170,13 @@ namespace Crestron.SimplSharp.SQLite
 		
 		/// <summary>
 		/// The library's callback is adapted by wrapping its source and destination connections in
-		/// new wrappers on every call. The destination must be one of these wrappers, because its
-		/// InnerObject is cast straight to the library type.
+		/// new wrappers on every call; a null callback stays null, for no progress calls. The
+		/// destination must be one of these wrappers, because its InnerObject is cast straight to
+		/// the library type.
 		/// </summary>
 		public void BackupDatabase(SQLiteConnection destination, string destinationName, string sourceName, int pages, SQLiteBackupCallback callback, int retryMilliseconds)
 		{
-			_sqliteconnection.BackupDatabase((System.Data.SQLite.SQLiteConnection)destination.InnerObject, destinationName, sourceName, pages, (_source, _sourceName, _destination, _destinationName, _pages, _remainingPages, _totalPages, _retry) => callback(new SQLiteConnection(_source), _sourceName, new SQLiteConnection(_destination), _destinationName, _pages, _remainingPages, _totalPages, _retry), retryMilliseconds);
+			_sqliteconnection.BackupDatabase((System.Data.SQLite.SQLiteConnection)destination.InnerObject, destinationName, sourceName, pages, callback == null ? null : (_source, _sourceName, _destination, _destinationName, _pages, _remainingPages, _totalPages, _retry) => callback(new SQLiteConnection(_source), _sourceName, new SQLiteConnection(_destination), _destinationName, _pages, _remainingPages, _totalPages, _retry), retryMilliseconds);
 		}
 		public int ClearTypeMappings()
 		{

@@ -25,6 +25,12 @@ namespace Backend.Tests
                         totals.Add(total);
                         return true;
                     }, 0);
+                    using (var quiet = new SQLiteConnection(folder.ConnectionString("quiet.db")))
+                    {
+                        quiet.Open();
+                        source.BackupDatabase(quiet, "main", "main", 1, null, 0);
+                        Assert.Equal(2L, new SQLiteCommand("SELECT count(*) FROM T", quiet).ExecuteScalar());
+                    }
                 }
                 Assert.NotEmpty(totals);
                 Assert.True(totals.All(t => t > 0));

@@ -112,6 +112,19 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void CommandWithoutATransactionAndItsCloneRun()
+        {
+            using (var folder = new TempFolder())
+            using (SQLiteConnection conn = folder.OpenWithTable())
+            {
+                var count = new SQLiteCommand("SELECT count(*) FROM T", conn, (SQLiteTransaction)null);
+                Assert.Equal(2L, count.ExecuteScalar());
+                var clone = (SQLiteCommand)count.Clone();
+                Assert.Equal(2L, clone.ExecuteScalar());
+            }
+        }
+
+        [Fact]
         public void StaticExecuteRunsEachKindOnAConnectionString()
         {
             using (var folder = new TempFolder())
