@@ -56,10 +56,9 @@ namespace Crestron.SimplSharp.CrestronData
 			object sender, CollectionChangeEventArgs e)
 		{
 			CollectionChangeEventHandler handler = _collectionchanged;
-			// The sender is rewrapped in a new ConstraintCollection with an empty dictionary, so
-			// wrappers obtained through it are not the ones cached here.
+			// The sender is this collection, so wrappers obtained through it are the ones cached here.
 			if (handler != null) handler(
-				sender == null ? null : new ConstraintCollection((System.Data.ConstraintCollection)sender), e);
+				sender == null ? null : this, e);
 		}
 
 		public event CollectionChangeEventHandler CollectionChanged
@@ -198,13 +197,11 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public void CopyTo(Constraint[] array, int index)
 		{
-			// The temporary array matches the target's length, and the copy starts at index in
-			// both arrays while the result goes to position 0.
-			var a = new System.Data.Constraint[array.Length];
-			_constraintcollection.CopyTo(a, index);
-			// These are fresh ConstraintImpl wrappers, not the cached ones, and not the
-			// foreign-key or unique subclasses.
-			a.Select(x => new ConstraintImpl(x)).ToArray().CopyTo(array, 0);
+			// The temporary array holds just the constraints; their cached wrappers, of the
+			// foreign-key or unique subclass, go to the target from index on.
+			var a = new System.Data.Constraint[_constraintcollection.Count];
+			_constraintcollection.CopyTo(a, 0);
+			a.Select(x => RetrieveConstraintFromDictionary(x)).ToArray().CopyTo(array, index);
 		}
 
 		public int IndexOf(Constraint constraint)

@@ -755,25 +755,25 @@ namespace Crestron.SimplSharp.CrestronData
         }
 
         /// <summary>
-        /// Fills a library array the same length as the target, then wraps each element and copies
-        /// the results into the target starting at index 0.
+        /// Fills a library array of RowCount rows, then wraps each element and copies the results
+        /// into the target starting at index 0.
         /// </summary>
         public void CopyToRows(DataRow[] array)
         {
-            SBD.DataRow[] rows = new SBD.DataRow[array.Length];
+            SBD.DataRow[] rows = new SBD.DataRow[_dbconcurrencyexception.RowCount];
             _dbconcurrencyexception.CopyToRows(rows);
             rows.Select(x => new DataRow(x)).ToArray().CopyTo(array, 0);
         }
 
         /// <summary>
-        /// The arrayIndex is applied to the temporary library array. The wrapped rows are then
-        /// copied into the target starting at 0.
+        /// The wrapped rows are copied into the target starting at arrayIndex; other slots are
+        /// left intact.
         /// </summary>
         public void CopyToRows(DataRow[] array, int arrayIndex)
         {
-            SBD.DataRow[] rows = new SBD.DataRow[array.Length];
-            _dbconcurrencyexception.CopyToRows(rows, arrayIndex);
-            rows.Select(x => new DataRow(x)).ToArray().CopyTo(array, 0);
+            SBD.DataRow[] rows = new SBD.DataRow[_dbconcurrencyexception.RowCount];
+            _dbconcurrencyexception.CopyToRows(rows);
+            rows.Select(x => new DataRow(x)).ToArray().CopyTo(array, arrayIndex);
         }
     }
 
@@ -1011,9 +1011,10 @@ namespace Crestron.SimplSharp.CrestronData
     {
         /// <summary>
         /// Maps a library exception to the platform exception of the same name so callers can catch
-        /// platform types. The derived-type tests must come before the final DataException
-        /// fallback, because every one of them would also match the base test. Exceptions of any
-        /// other type are returned unchanged, never null.
+        /// platform types. Each derived-type test must come before the test of its base
+        /// (EvaluateException and SyntaxErrorException before InvalidExpressionException, all
+        /// before the final DataException fallback), because it would also match the base test.
+        /// Exceptions of any other type are returned unchanged, never null.
         /// </summary>
         internal static Exception ProcessDataException(this Exception Ex)
         {
@@ -1023,7 +1024,6 @@ namespace Crestron.SimplSharp.CrestronData
                 if (Ex is SBD.ConstraintException) return new ConstraintException((SBD.DataException)Ex);
                 if (Ex is SBD.NoNullAllowedException) return new NoNullAllowedException((SBD.DataException)Ex);                
                 if (Ex is SBD.DeletedRowInaccessibleException) return new DeletedRowInaccessibleException((SBD.DataException)Ex);
-                if (Ex is SBD.InvalidExpressionException) return new InvalidExpressionException((SBD.DataException)Ex);
                 if (Ex is SBD.EvaluateException) return new EvaluateException((SBD.DataException)Ex);
                 if (Ex is SBD.InRowChangingEventException) return new InRowChangingEventException((SBD.DataException)Ex);
                 if (Ex is SBD.InvalidConstraintException) return new InvalidConstraintException((SBD.DataException)Ex);
@@ -1032,6 +1032,7 @@ namespace Crestron.SimplSharp.CrestronData
                 if (Ex is SBD.RowNotInTableException) return new RowNotInTableException((SBD.DataException)Ex);
                 if (Ex is SBD.StrongTypingException) return new StrongTypingException((SBD.DataException)Ex);
                 if (Ex is SBD.SyntaxErrorException) return new SyntaxErrorException((SBD.DataException)Ex);
+                if (Ex is SBD.InvalidExpressionException) return new InvalidExpressionException((SBD.DataException)Ex);
                 if (Ex is SBD.VersionNotFoundException) return new VersionNotFoundException((SBD.DataException)Ex);
 
                 // Reached for any other DataException-derived type; it keeps the message and inner

@@ -83,9 +83,8 @@ namespace Crestron.SimplSharp.CrestronData
         {
             if (_collectionchanged != null)
             {
-                // Subscribers receive a new wrapper around the sender, not this instance, so
-                // reference comparison against this collection fails.
-                _collectionchanged((sender == null ? null : new DataTableCollection((System.Data.DataTableCollection)sender)), e);
+                // Subscribers receive this instance as the sender.
+                _collectionchanged((sender == null ? null : this), e);
             }
         }
         public event CollectionChangeEventHandler CollectionChanged
@@ -121,7 +120,7 @@ namespace Crestron.SimplSharp.CrestronData
         {
             if (_collectionchanging != null)
             {
-                _collectionchanging((sender == null ? null : new DataTableCollection((System.Data.DataTableCollection)sender)), e);
+                _collectionchanging((sender == null ? null : this), e);
             }
         }
         public event CollectionChangeEventHandler CollectionChanging
@@ -273,13 +272,11 @@ namespace Crestron.SimplSharp.CrestronData
 
         public void CopyTo(Crestron.SimplSharp.CrestronData.DataTable[] array, int index)
         {
-            // The temporary array matches the destination length so index means the same position
-            // in both.
-            System.Data.DataTable[] dtArray = new System.Data.DataTable[array.Length];
-            _datatablecollection.CopyTo(dtArray, index);
-            // This always builds new wrappers and bypasses the cache, and empty slots are wrapped
-            // too; the result is copied from position 0.
-            dtArray.Select(x => new DataTable(x)).ToArray().CopyTo(array, 0);
+            // The temporary array holds just the tables; their cached wrappers go to the
+            // destination from index on.
+            System.Data.DataTable[] dtArray = new System.Data.DataTable[_datatablecollection.Count];
+            _datatablecollection.CopyTo(dtArray, 0);
+            dtArray.Select(x => RetrieveTableFromDictionary(x)).ToArray().CopyTo(array, index);
         }
 
         public int IndexOf(Crestron.SimplSharp.CrestronData.DataTable table)

@@ -110,16 +110,15 @@ namespace Crestron.SimplSharp.CrestronData
 		}
 
 		/// <summary>
-		/// Forwards a change from the underlying collection to subscribers, passing a fresh wrapper
-		/// as sender rather than this instance, so the sender is not the cached wrapper and has an
-		/// empty dictionary.
+		/// Forwards a change from the underlying collection to subscribers, passing this instance
+		/// as sender, so lookups through it use this dictionary.
 		/// </summary>
 		private void Data_CollectionChanged_EventHandler(object sender, global::System.ComponentModel.CollectionChangeEventArgs e)
 		{
 			 global::System.ComponentModel.CollectionChangeEventHandler collectionChangeEventHandler = this._collectionchanged;
 			if (collectionChangeEventHandler != null)
 			{
-                collectionChangeEventHandler(((global::System.Data.DataColumnCollection)sender) == null ? null : new DataColumnCollection((global::System.Data.DataColumnCollection)sender), e);
+                collectionChangeEventHandler(((global::System.Data.DataColumnCollection)sender) == null ? null : this, e);
 			}
 		}
 
@@ -273,16 +272,14 @@ namespace Crestron.SimplSharp.CrestronData
 		}
 
 		/// <summary>
-		/// Copies the underlying columns into a temporary array of the same length as the target,
-		/// starting at index, then copies all of it into the target from position 0. The results
-		/// are new wrappers, not the cached ones. Example: with a target of length 5, index 2 and 3
-		/// columns, positions 2 to 4 get wrappers and positions 0 and 1 get wrappers around null.
+		/// Copies the cached wrappers of the columns into the target from index on; the other
+		/// positions are left as they were.
 		/// </summary>
 		public void CopyTo(DataColumn[] array, int index)
 		{
-			global::System.Data.DataColumn[] array2 = new global::System.Data.DataColumn[array.Length];
-            this._datacolumncollection.CopyTo(array2, index);
-            array2.Select((global::System.Data.DataColumn x) => {return new DataColumn(x);}).ToArray<DataColumn>().CopyTo(array, 0);
+			global::System.Data.DataColumn[] array2 = new global::System.Data.DataColumn[this._datacolumncollection.Count];
+            this._datacolumncollection.CopyTo(array2, 0);
+            array2.Select((global::System.Data.DataColumn x) => {return this.RetrieveColumnFromDictionary(x);}).ToArray<DataColumn>().CopyTo(array, index);
 		}
 
 		public override IEnumerator GetEnumerator()

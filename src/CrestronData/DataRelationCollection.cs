@@ -101,15 +101,14 @@ namespace Crestron.SimplSharp.CrestronData
 		}
 
 		/// <summary>
-		/// The forwarded sender is a new wrapper rather than this instance, so it shares none of
-		/// this cache.
+		/// The forwarded sender is this instance, so lookups through it use this cache.
 		/// </summary>
 		private void Data_CollectionChanged_EventHandler(object sender, global::System.ComponentModel.CollectionChangeEventArgs e)
 		{
 			 global::System.ComponentModel.CollectionChangeEventHandler collectionChangeEventHandler = this._collectionchanged;
 			if (collectionChangeEventHandler != null)
 			{
-                collectionChangeEventHandler(((global::System.Data.DataRelationCollection)sender) == null ? null : new DataRelationCollection((global::System.Data.DataRelationCollection)sender), e);
+                collectionChangeEventHandler(((global::System.Data.DataRelationCollection)sender) == null ? null : this, e);
 			}
 		}
 
@@ -289,16 +288,14 @@ namespace Crestron.SimplSharp.CrestronData
 		}
 
 		/// <summary>
-		/// Copies into a temporary array of the target's length at index, then copies the whole of
-		/// it into the target from position 0, as new uncached wrappers. Example: a target of
-		/// length 4 with index 1 and 2 relations gets wrappers in positions 1 and 2, and wrappers
-		/// around null in positions 0 and 3.
+		/// Copies the cached wrappers of the relations into the target from index on; the other
+		/// positions are left as they were.
 		/// </summary>
 		public void CopyTo(DataRelation[] array, int index)
 		{
-			global::System.Data.DataRelation[] array2 = new global::System.Data.DataRelation[array.Length];
-            this._datarelationcollection.CopyTo(array2, index);
-            array2.Select((global::System.Data.DataRelation x) => {return new DataRelation(x);}).ToArray<DataRelation>().CopyTo(array, 0);
+			global::System.Data.DataRelation[] array2 = new global::System.Data.DataRelation[this._datarelationcollection.Count];
+            this._datarelationcollection.CopyTo(array2, 0);
+            array2.Select((global::System.Data.DataRelation x) => {return this.RetrieveRelationFromDictionary(x);}).ToArray<DataRelation>().CopyTo(array, index);
 		}
 
 		public override IEnumerator GetEnumerator()

@@ -138,16 +138,15 @@ namespace Crestron.SimplSharp.CrestronData
 
         public void CopyTo(DataRow[] array, int index)
         {
-            var databaseDataRow = new System.Data.DataRow[array.Length];
+            var databaseDataRow = new System.Data.DataRow[_datarowcollection.Count];
 
-            // Inner rows are written from index onward in the temporary array, which is then
-            // copied into array from position 0. Example: with array length 5, index 1 and three
-            // rows, slots 1 to 3 are filled. These wrappers are built new, not taken from the
-            // cache.
-            _datarowcollection.CopyTo(databaseDataRow, index);
+            // The cached wrappers of the rows are copied into array from index onward. Example:
+            // with array length 5, index 1 and three rows, slots 1 to 3 are filled and slots 0
+            // and 4 keep what they held.
+            _datarowcollection.CopyTo(databaseDataRow, 0);
 
             System.Linq.Enumerable.ToArray<DataRow>(from x in databaseDataRow
-                                                    select new DataRow(x)).CopyTo(array, 0);
+                                                    select RetrieveRowFromDictionary(x)).CopyTo(array, index);
         }
 
         public DataRow Find(object key)

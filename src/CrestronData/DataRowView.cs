@@ -100,10 +100,9 @@ namespace Crestron.SimplSharp.CrestronData
 		public void Delete() { _datarowview.Delete(); }
 		public void EndEdit() { _datarowview.EndEdit(); }
 		/// <summary>
-		/// Comparison is against the wrapped view, so two wrappers around the same view do not
-		/// compare equal to each other.
+		/// Comparison is of the wrapped views, so two wrappers around the same view are equal.
 		/// </summary>
-		public override Boolean Equals(System.Object other) { return _datarowview.Equals(other); }
+		public override Boolean Equals(System.Object other) { return other is DataRowView && _datarowview.Equals(((DataRowView)other)._datarowview); }
 		public override System.Int32 GetHashCode() { return _datarowview.GetHashCode(); }
 
 	}

@@ -342,11 +342,11 @@ namespace Crestron.SimplSharp.CrestronData
             _dataset.Reset();
         }
         /// <summary>
-        /// False tells binders that GetList returns the view manager itself, not a list of lists.
+        /// True tells binders that GetList returns the view manager, a list of the tables' views.
         /// </summary>
         bool IListSource.ContainsListCollection
         {
-            get { return false; }
+            get { return true; }
         }
         IList IListSource.GetList()
         {

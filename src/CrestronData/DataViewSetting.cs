@@ -132,16 +132,14 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public void CopyTo(System.Array ar, System.Int32 index) { _dataviewsettingcollection.CopyTo(ar, index); }
 		/// <summary>
-		/// Copies into a temporary array the same length as the target, then wraps every slot and
-		/// copies the whole result into the target from index 0.
+		/// Copies into a temporary array of the collection's length, then wraps every setting and
+		/// copies the result into the target from index on.
 		/// </summary>
 		public void CopyTo(DataViewSetting[] ar, System.Int32 index) {
-			System.Data.DataViewSetting[] _temp_object = new System.Data.DataViewSetting[ar.Length];
+			System.Data.DataViewSetting[] _temp_object = new System.Data.DataViewSetting[_dataviewsettingcollection.Count];
 			
-    		_dataviewsettingcollection.CopyTo(_temp_object, index);
-			// Every slot is wrapped, including ones the copy left null, so the target holds
-			// wrappers around null settings instead of nulls.
-			_temp_object.Select(x => new DataViewSetting(x)).ToArray().CopyTo(ar, 0);
+    		_dataviewsettingcollection.CopyTo(_temp_object, 0);
+			_temp_object.Select(x => new DataViewSetting(x)).ToArray().CopyTo(ar, index);
 		}
 		public System.Collections.IEnumerator GetEnumerator() { return new DataViewSettingEnumerator(_dataviewsettingcollection.GetEnumerator()); }
 

@@ -186,9 +186,9 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public override bool Equals(object key)
 		{
-			// Equality and hashing follow the inner constraint, so a wrapper compared with another
-			// wrapper is compared against a wrapper object, not its inner constraint.
-			return _foreignkeyconstraint.Equals(key);
+			// Equality and hashing follow the inner constraint, so a wrapper equals any wrapper
+			// of the same constraint.
+			return key is Constraint && _foreignkeyconstraint.Equals(((Constraint)key).InnerObject);
 		}
 
 		public override int GetHashCode()

@@ -126,9 +126,8 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public override bool Equals(object key2)
 		{
-			// Comparison is against the inner constraint, so passing another wrapper compares
-			// unlike types.
-			return _uniqueconstraint.Equals(key2);
+			// Comparison is against the other wrapper's inner constraint.
+			return key2 is Constraint && _uniqueconstraint.Equals(((Constraint)key2).InnerObject);
 		}
 
 		public override int GetHashCode()

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Crestron.SimplSharp.CrestronData;
@@ -100,6 +101,9 @@ namespace Backend.Tests
                 var adapter = new SQLiteDataAdapter("SELECT * FROM T", conn);
                 DataTableMapping mapping = adapter.TableMappings.Add("Table", "People");
                 Assert.Equal("People", mapping.DataSetTable);
+                Assert.True(adapter.TableMappings.Contains(mapping));
+                adapter.TableMappings.Remove(mapping);
+                adapter.TableMappings.Add((object)mapping);
                 Assert.Single(adapter.TableMappings);
                 var set = new DataSet();
                 adapter.Fill(set);
@@ -146,9 +150,37 @@ namespace Backend.Tests
 
                 var table = new DataTable();
                 adapter.Fill(table);
+                DataRow marker = table.NewRow();
+                var copied = new[] { marker, marker, marker };
+                adapter.RowUpdated += (sender, e) => { e.CopyToRows(copied, 1); e.CopyToRows(copied); };
                 table.Rows[1]["Name"] = "tres";
                 Assert.Equal(1, adapter.Update(new[] { table.Rows[1] }));
                 Assert.Equal("1=uno,3=tres", Stored(conn));
+                Assert.Equal(new object[] { "tres", "tres", DBNull.Value }, copied.Select(r => r["Name"]).ToArray());
+                Assert.Same(marker, copied[2]);
+            }
+        }
+
+        [Fact]
+        public void ConcurrencyViolationHandsBackTheRow()
+        {
+            using (var folder = new TempFolder())
+            using (SQLiteConnection conn = folder.OpenWithTable())
+            {
+                SQLiteDataAdapter adapter = Writable(conn);
+                var table = new DataTable();
+                adapter.Fill(table);
+                new SQLiteCommand("DELETE FROM T WHERE Id = 2", conn).ExecuteNonQuery();
+                table.Rows[1]["Name"] = "gone";
+                var ex = Assert.Throws<DBConcurrencyException>(() => adapter.Update(table));
+                Assert.Equal(1, ex.RowCount);
+
+                DataRow marker = table.NewRow();
+                var rows = new[] { marker, marker, marker };
+                ex.CopyToRows(rows, 1);
+                Assert.Same(marker, rows[0]);
+                Assert.Equal("gone", rows[1]["Name"]);
+                Assert.Same(marker, rows[2]);
             }
         }
 

@@ -47,6 +47,7 @@ namespace Backend.Tests
             var table = new DataTable();
             table.Columns.Add("Name");
             Assert.Throws<DuplicateNameException>(() => table.Columns.Add("Name"));
+            Assert.Throws<SyntaxErrorException>(() => table.Columns.Add("Bad", typeof(int), "Name +"));
         }
 
         [Fact]

@@ -43,6 +43,19 @@ namespace Backend.Tests
             return set;
         }
 
+        /// <summary>
+        /// Copies items into the middle of an array that holds marker everywhere else, and checks
+        /// that the markers stay and each copied item is the one that expected gives.
+        /// </summary>
+        static void CopiesIntoTheMiddle<T>(int count, T marker, System.Action<T[], int> copyTo, System.Func<int, T> expected) where T : class
+        {
+            T[] copy = Enumerable.Repeat(marker, count + 2).ToArray();
+            copyTo(copy, 1);
+            Assert.Same(marker, copy[0]);
+            for (int i = 0; i < count; i++) Assert.Same(expected(i), copy[i + 1]);
+            Assert.Same(marker, copy[count + 1]);
+        }
+
         [Fact]
         public void RowsHoldValuesByNameIndexAndColumn()
         {
@@ -102,6 +115,41 @@ namespace Backend.Tests
             Assert.Throws<ConstraintException>(() => parent.Rows.Add(null, "a", 0.0));
 
             Assert.Throws<InvalidConstraintException>(() => child.Rows.Add(9, "orphan"));
+        }
+
+        [Fact]
+        public void CollectionsCopyTheirOwnWrappersAndLeaveTheRestOfTheArray()
+        {
+            DataSet set = Shop();
+            DataSet other = Shop();
+            DataTable parent = set.Tables["Parent"];
+            DataTable child = set.Tables["Child"];
+            CopiesIntoTheMiddle(4, other.Tables[0].Columns[0], parent.Columns.CopyTo, i => parent.Columns[i]);
+            CopiesIntoTheMiddle(2, other.Tables[0].Rows[0], parent.Rows.CopyTo, i => parent.Rows[i]);
+            CopiesIntoTheMiddle(2, other.Tables[0], set.Tables.CopyTo, i => set.Tables[i]);
+            DataRelationCollection relations = set.Relations;
+            CopiesIntoTheMiddle(1, other.Relations[0], relations.CopyTo, i => relations[i]);
+            CopiesIntoTheMiddle(1, other.Tables[1].Constraints[0], child.Constraints.CopyTo, i => child.Constraints[i]);
+            Assert.IsType<ForeignKeyConstraint>(child.Constraints[0]);
+
+            var settings = Enumerable.Repeat(new DataViewManager(other).DataViewSettings[0], 4).ToArray();
+            new DataViewManager(set).DataViewSettings.CopyTo(settings, 1);
+            Assert.Equal(new[] { "Parent", "Parent", "Child", "Parent" }, settings.Select(s => s.Table.TableName).ToArray());
+            Assert.Same(settings[0], settings[3]);
+        }
+
+        [Fact]
+        public void ConstraintAndRowViewWrappersEqualThemselves()
+        {
+            DataSet set = Shop();
+            Constraint key = set.Tables["Parent"].Constraints[0];
+            Constraint foreignKey = set.Tables["Child"].Constraints[0];
+            Assert.True(key.Equals(key));
+            Assert.True(foreignKey.Equals(foreignKey));
+            Assert.False(key.Equals(foreignKey));
+            var view = new DataView(set.Tables["Child"]);
+            Assert.True(view[1].Equals(view[1]));
+            Assert.False(view[1].Equals(view[0]));
         }
 
         [Fact]

@@ -129,9 +129,8 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <returns>The <see cref="T:System.Int32"/> index of the newly added <see cref="T:System.Object"/> type.</returns>
 		public int Add(object value)
 		{
-			// The object is handed to the inner collection unchanged, so it must already be a
-			// framework mapping; a wrapper passed here is not unwrapped.
-			return _datatablemappingcollection.Add(value);
+			// A wrapper is unwrapped; any other object is handed to the inner collection unchanged.
+			return _datatablemappingcollection.Add(value is DataTableMapping ? ((DataTableMapping)value).InnerObject : value);
 		}
 
 		ITableMapping ITableMappingCollection.Add(string sourceTable, string dataSetTable)
@@ -185,9 +184,8 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <returns>true if the collection contains the specified object; otherwise false.</returns>
 		public bool Contains(object value)
 		{
-			// The object is compared as given, so a wrapper is looked up as itself and not by its
-			// inner mapping.
-			return _datatablemappingcollection.Contains(value);
+			// A wrapper is looked up by its inner mapping.
+			return _datatablemappingcollection.Contains(value is DataTableMapping ? ((DataTableMapping)value).InnerObject : value);
 		}
 
 		/// <summary>
@@ -285,7 +283,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <returns>The zero-based index.</returns>
 		public int IndexOf(object value)
 		{
-			return _datatablemappingcollection.IndexOf(value);
+			return _datatablemappingcollection.IndexOf(value is DataTableMapping ? ((DataTableMapping)value).InnerObject : value);
 		}
 
 		/// <summary>
@@ -327,7 +325,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <param name="value">The <see cref="T:System.Object"/>.</param>
 		public void Insert(int index, object value)
 		{
-			_datatablemappingcollection.Insert(index, value);
+			_datatablemappingcollection.Insert(index, value is DataTableMapping ? ((DataTableMapping)value).InnerObject : value);
 		}
 
 		/// <summary>
@@ -347,7 +345,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <param name="value">The <see cref="T:System.Data.Common.DataTableMapping"/> object.</param>
 		public void Remove(object value)
 		{
-			_datatablemappingcollection.Remove(value);
+			_datatablemappingcollection.Remove(value is DataTableMapping ? ((DataTableMapping)value).InnerObject : value);
 		}
 
 		/// <summary>
@@ -703,9 +701,8 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <param name="array">The one-dimensional Array that is the destination of the Row objects. The Array must have zero-based indexing.</param>
 		public void CopyToRows(DataRow[] array)
 		{
-			// The temporary array has the destination's length; every slot, including empty ones,
-			// is then wrapped, so the whole destination is overwritten from position zero.
-			System.Data.DataRow[] _dbarray = new System.Data.DataRow[array.Length];
+			// The temporary array holds just the rows, so slots past them keep what they held.
+			System.Data.DataRow[] _dbarray = new System.Data.DataRow[_rowupdatedeventargs.RowCount];
 
 			_rowupdatedeventargs.CopyToRows(_dbarray);
 
@@ -719,12 +716,11 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <param name="arrayIndex">A 32-bit integer representing the zero-based index in the target array at which copying begins.</param>
 		public void CopyToRows(DataRow[] array, int arrayIndex)
 		{
-			// The inner copy starts at arrayIndex, but the wrapped result is copied from position
-			// zero over the whole destination, so slots before arrayIndex are replaced too.
-			System.Data.DataRow[] _dbarray = new System.Data.DataRow[array.Length];
-			_rowupdatedeventargs.CopyToRows(_dbarray, arrayIndex);
+			// The wrapped rows go to the destination from arrayIndex on; other slots are left intact.
+			System.Data.DataRow[] _dbarray = new System.Data.DataRow[_rowupdatedeventargs.RowCount];
+			_rowupdatedeventargs.CopyToRows(_dbarray);
 
-			(from x in _dbarray select new DataRow(x)).ToArray().CopyTo(array, 0);
+			(from x in _dbarray select new DataRow(x)).ToArray().CopyTo(array, arrayIndex);
 		}
 	}
 }
