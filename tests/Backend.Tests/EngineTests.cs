@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Backend.Tests
 {
+    [Collection("Serial")]
     public class EngineTests
     {
         [Fact]
@@ -47,6 +48,9 @@ namespace Backend.Tests
         [Fact]
         public void MemoryStatusAndShutdownAnswer()
         {
+            // The engine may shut down only when no other thread, the finalizer's included, is in it.
+            System.GC.Collect();
+            System.GC.WaitForPendingFinalizers();
             Assert.NotNull(SQLiteConnection.SetMemoryStatus(true).ToString());
             using (var folder = new TempFolder())
             using (var conn = new SQLiteConnection(folder.ConnectionString()))

@@ -8,8 +8,8 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// Tests of process-wide state (the logging flag, standard error, the static Changed event)
-    /// run alone, not beside other tests.
+    /// Tests of process-wide state (the logging flag, standard error, the static Changed event,
+    /// the engine's shutdown) run alone, not beside other tests.
     /// </summary>
     [CollectionDefinition("Serial", DisableParallelization = true)]
     public class SerialCollection { }
