@@ -30,6 +30,15 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		}
 
 		/// <summary>
+		/// A wrapper mapping gives its inner mapping; any other object is returned as it is.
+		/// </summary>
+		private static object Unwrap(object value)
+		{
+			DataTableMapping mapping = value as DataTableMapping;
+			return mapping == null ? value : mapping.InnerObject;
+		}
+
+		/// <summary>
 		/// Creates an instance of the <see cref="T:System.Data.Common.DataTableMappingCollection"/> class.
 		/// </summary>
 		/// <remarks>Contains 0 or more <see cref="T:System.Data.Common.DataTableMapping"/> objects. This class cannot be inherited.</remarks>
@@ -130,7 +139,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		public int Add(object value)
 		{
 			// A wrapper is unwrapped; any other object is handed to the inner collection unchanged.
-			return _datatablemappingcollection.Add(value is DataTableMapping ? ((DataTableMapping)value).InnerObject : value);
+			return _datatablemappingcollection.Add(Unwrap(value));
 		}
 
 		ITableMapping ITableMappingCollection.Add(string sourceTable, string dataSetTable)
@@ -185,7 +194,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		public bool Contains(object value)
 		{
 			// A wrapper is looked up by its inner mapping.
-			return _datatablemappingcollection.Contains(value is DataTableMapping ? ((DataTableMapping)value).InnerObject : value);
+			return _datatablemappingcollection.Contains(Unwrap(value));
 		}
 
 		/// <summary>
@@ -283,7 +292,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <returns>The zero-based index.</returns>
 		public int IndexOf(object value)
 		{
-			return _datatablemappingcollection.IndexOf(value is DataTableMapping ? ((DataTableMapping)value).InnerObject : value);
+			return _datatablemappingcollection.IndexOf(Unwrap(value));
 		}
 
 		/// <summary>
@@ -325,7 +334,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <param name="value">The <see cref="T:System.Object"/>.</param>
 		public void Insert(int index, object value)
 		{
-			_datatablemappingcollection.Insert(index, value is DataTableMapping ? ((DataTableMapping)value).InnerObject : value);
+			_datatablemappingcollection.Insert(index, Unwrap(value));
 		}
 
 		/// <summary>
@@ -345,7 +354,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
 		/// <param name="value">The <see cref="T:System.Data.Common.DataTableMapping"/> object.</param>
 		public void Remove(object value)
 		{
-			_datatablemappingcollection.Remove(value is DataTableMapping ? ((DataTableMapping)value).InnerObject : value);
+			_datatablemappingcollection.Remove(Unwrap(value));
 		}
 
 		/// <summary>
