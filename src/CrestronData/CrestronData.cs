@@ -1299,7 +1299,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
         /// The setter casts with no type check, so assigning a connection that is not a
         /// DbConnection throws InvalidCastException.
         /// </summary>
-        IDbConnection IDbCommand.Connection { get { return this.DbConnection; } set { this.DbConnection = (DbConnection)(object)value; } }
+        IDbConnection IDbCommand.Connection { get { return this.DbConnection; } set { this.DbConnection = (DbConnection)value; } }
 
         protected internal abstract DbConnection DbConnection { get; set; }
 
@@ -1353,7 +1353,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
         /// The setter casts, so only DbTransaction instances are accepted; any other IDbTransaction
         /// throws InvalidCastException.
         /// </summary>
-        IDbTransaction IDbCommand.Transaction { get { return this.DbTransaction; } set { this.DbTransaction = (DbTransaction)(object)value; } }
+        IDbTransaction IDbCommand.Transaction { get { return this.DbTransaction; } set { this.DbTransaction = (DbTransaction)value; } }
 
         protected internal abstract DbTransaction DbTransaction { get; set; }
 

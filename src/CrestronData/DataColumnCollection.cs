@@ -172,7 +172,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to add the specified DataColumn object to the DataColumnCollection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to add the specified DataColumn object to the DataColumnCollection.");
 			}
 			finally
 			{
@@ -188,7 +188,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to add the DataColumn with the specified name to the DataColumnCollection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to add the DataColumn with the specified name to the DataColumnCollection.");
 			}
 		}
 
@@ -200,7 +200,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to add the DataColumn with the specified name and type to the DataColumnCollection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to add the DataColumn with the specified name and type to the DataColumnCollection.");
 			}
 		}
 
@@ -212,7 +212,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to create and add a DataColumn object that has the specified name, type, and expression to the DataColumnCollection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to create and add a DataColumn object that has the specified name, type, and expression to the DataColumnCollection.");
 			}
 		}
 
@@ -226,7 +226,7 @@ namespace Crestron.SimplSharp.CrestronData
 			try
 			{
 				this.HashTableCriticalSection.Enter();
-                this._datacolumncollection.AddRange(((IEnumerable<DataColumn>)columns).Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>());
+                this._datacolumncollection.AddRange(columns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>());
 				for (int i = 0; i < columns.Length; i++)
 				{
 					this._datacolumns[columns[i]._datacolumn] = columns[i];
@@ -234,7 +234,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to add to the collection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to add to the collection.");
 			}
 			finally
 			{
@@ -258,7 +258,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to clear the collection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to clear the collection.");
 			}
 			finally
 			{
@@ -286,7 +286,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			// The enumerator resolves each item through the dictionary, so enumeration returns the
 			// cached wrappers.
-			return new DataColumnEnumerator(((global::System.Data.InternalDataCollectionBase)this._datacolumncollection).GetEnumerator(), this);
+			return new DataColumnEnumerator(this._datacolumncollection.GetEnumerator(), this);
 		}
 
 		public int IndexOf(DataColumn column)
@@ -338,7 +338,7 @@ namespace Crestron.SimplSharp.CrestronData
             }
             catch (global::System.Exception ex)
             {
-                throw ex.LogAndProcessDataException("Unable to get from the collection", new object[0]);
+                throw ex.LogAndProcessDataException("Unable to get from the collection");
             }
             finally
             {
@@ -366,7 +366,7 @@ namespace Crestron.SimplSharp.CrestronData
             }
             catch (global::System.Exception ex)
             {
-                throw ex.LogAndProcessDataException("Unable to update keys", new object[0]);
+                throw ex.LogAndProcessDataException("Unable to update keys");
             }
             finally
             {

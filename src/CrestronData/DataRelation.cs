@@ -19,7 +19,7 @@ namespace Crestron.SimplSharp.CrestronData
 			get
 			{
                 // These wrappers are new, not the ones cached by the column collection.
-                return ((IEnumerable<global::System.Data.DataColumn>)this._datarelation.ChildColumns).Select((global::System.Data.DataColumn x) => {return new DataColumn(x);}).ToArray<DataColumn>();
+                return this._datarelation.ChildColumns.Select((global::System.Data.DataColumn x) => {return new DataColumn(x);}).ToArray<DataColumn>();
 			}
 		}
 
@@ -97,7 +97,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			get
 			{
-                return ((IEnumerable<global::System.Data.DataColumn>)this._datarelation.ParentColumns).Select((global::System.Data.DataColumn x) => {return new DataColumn(x);}).ToArray<DataColumn>();
+                return this._datarelation.ParentColumns.Select((global::System.Data.DataColumn x) => {return new DataColumn(x);}).ToArray<DataColumn>();
 			}
 		}
 
@@ -135,7 +135,7 @@ namespace Crestron.SimplSharp.CrestronData
 				}
 				catch (global::System.Exception ex)
 				{
-					throw ex.LogAndProcessDataException("Unable to get the name used to retrieve a DataRelation from the DataRelationCollection.", new object[0]);
+					throw ex.LogAndProcessDataException("Unable to get the name used to retrieve a DataRelation from the DataRelationCollection.");
 				}
 				return relationName;
 			}
@@ -147,7 +147,7 @@ namespace Crestron.SimplSharp.CrestronData
 				}
 				catch (global::System.Exception ex)
 				{
-					throw ex.LogAndProcessDataException("Unable to set the name used to retrieve a DataRelation from the DataRelationCollection.", new object[0]);
+					throw ex.LogAndProcessDataException("Unable to set the name used to retrieve a DataRelation from the DataRelationCollection.");
 				}
 			}
 		}
@@ -170,7 +170,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to initialize a new instance of the DataRelation class using the specified DataRelation name, and parent and child DataColumn objects.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to initialize a new instance of the DataRelation class using the specified DataRelation name, and parent and child DataColumn objects.");
 			}
 		}
 
@@ -185,7 +185,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to initialize a new instance of the DataRelation class using the specified DataRelation name and matched arrays of parent and child DataColumn objects.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to initialize a new instance of the DataRelation class using the specified DataRelation name and matched arrays of parent and child DataColumn objects.");
 			}
 		}
 
@@ -197,7 +197,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to initialize a new instance of the DataRelation class using the specified name, parent and child DataColumn objects, and a value that indicates whether to create constraints.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to initialize a new instance of the DataRelation class using the specified name, parent and child DataColumn objects, and a value that indicates whether to create constraints.");
 			}
 		}
 
@@ -209,7 +209,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to initialize a new instance of the DataRelation class using the specified name, matched arrays of parent and child DataColumn objects, and value that indicates whether to create constraints.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to initialize a new instance of the DataRelation class using the specified name, matched arrays of parent and child DataColumn objects, and value that indicates whether to create constraints.");
 			}
 		}
 

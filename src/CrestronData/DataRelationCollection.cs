@@ -152,7 +152,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to add a DataRelation to the DataRelationCollection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to add a DataRelation to the DataRelationCollection.");
 			}
 			finally
 			{
@@ -177,7 +177,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to create a DataRelation with the specified parent and child columns, and adds it to the collection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to create a DataRelation with the specified parent and child columns, and adds it to the collection.");
 			}
 		}
 
@@ -194,7 +194,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to create a DataRelation with the specified name and arrays of parent and child columns, and add it to the collection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to create a DataRelation with the specified name and arrays of parent and child columns, and add it to the collection.");
 			}
 		}
 
@@ -211,7 +211,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to create a DataRelation with the specified name, arrays of parent and child columns, and value specifying whether to create a constraint, and adds it to the collection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to create a DataRelation with the specified name, arrays of parent and child columns, and value specifying whether to create a constraint, and adds it to the collection.");
 			}
 		}
 
@@ -227,7 +227,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to perform verification on the table.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to perform verification on the table.");
 			}
 		}
 
@@ -251,7 +251,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to add relation to the collection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to add relation to the collection.");
 			}
 			finally
 			{
@@ -274,7 +274,7 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 			catch (global::System.Exception ex)
 			{
-				throw ex.LogAndProcessDataException("Unable to clear the collection.", new object[0]);
+				throw ex.LogAndProcessDataException("Unable to clear the collection.");
 			}
 			finally
 			{
@@ -300,7 +300,7 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public override IEnumerator GetEnumerator()
 		{
-			return new DataRelationEnumerator(((global::System.Data.InternalDataCollectionBase)this._datarelationcollection).GetEnumerator(), this);
+			return new DataRelationEnumerator(this._datarelationcollection.GetEnumerator(), this);
 		}
 
 		public virtual int IndexOf(DataRelation relation)
@@ -353,7 +353,7 @@ namespace Crestron.SimplSharp.CrestronData
             }
             catch (global::System.Exception ex)
             {
-                throw ex.LogAndProcessDataException("Unable to get from the collection", new object[0]);
+                throw ex.LogAndProcessDataException("Unable to get from the collection");
             }
             finally
             {
@@ -379,7 +379,7 @@ namespace Crestron.SimplSharp.CrestronData
             }
             catch (global::System.Exception ex)
             {
-                throw ex.LogAndProcessDataException("Unable to get from the collection", new object[0]);
+                throw ex.LogAndProcessDataException("Unable to get from the collection");
             }
             finally
             {

@@ -768,7 +768,7 @@ namespace Crestron.SimplSharp.CrestronData
 
         public override string ToString()
         {
-            return ((System.Data.DataTable)_datatable).ToString();
+            return _datatable.ToString();
         }
 
         System.Collections.IList System.ComponentModel.IListSource.GetList()

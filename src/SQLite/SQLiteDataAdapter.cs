@@ -718,7 +718,7 @@ namespace Crestron.SimplSharp.SQLite
          {
             System.Data.DataTable dtReturn = _sqlitedataadapter.FillSchema((System.Data.DataTable)dataTable.InnerObject, (System.Data.SchemaType)schemaType);
             // A null provider result stays null instead of being wrapped.
-            return dtReturn == null ? (Cd.DataTable)null : new Cd.DataTable(dtReturn);
+            return dtReturn == null ? null : new Cd.DataTable(dtReturn);
          }
          catch (global::System.Exception ex)
          {
