@@ -226,7 +226,7 @@ namespace Crestron.SimplSharp.CrestronData
 			try
 			{
 				this.HashTableCriticalSection.Enter();
-                this._datacolumncollection.AddRange(columns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>());
+                this._datacolumncollection.AddRange(columns.Select(x => x._datacolumn).ToArray());
 				for (int i = 0; i < columns.Length; i++)
 				{
 					this._datacolumns[columns[i]._datacolumn] = columns[i];
@@ -279,7 +279,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			global::System.Data.DataColumn[] array2 = new global::System.Data.DataColumn[this._datacolumncollection.Count];
             this._datacolumncollection.CopyTo(array2, 0);
-            array2.Select((global::System.Data.DataColumn x) => {return this.RetrieveColumnFromDictionary(x);}).ToArray<DataColumn>().CopyTo(array, index);
+            array2.Select(x => this.RetrieveColumnFromDictionary(x)).ToArray().CopyTo(array, index);
 		}
 
 		public override IEnumerator GetEnumerator()

@@ -19,7 +19,7 @@ namespace Crestron.SimplSharp.CrestronData
 			get
 			{
                 // These wrappers are new, not the ones cached by the column collection.
-                return this._datarelation.ChildColumns.Select((global::System.Data.DataColumn x) => {return new DataColumn(x);}).ToArray<DataColumn>();
+                return this._datarelation.ChildColumns.Select(x => new DataColumn(x)).ToArray();
 			}
 		}
 
@@ -97,7 +97,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			get
 			{
-                return this._datarelation.ParentColumns.Select((global::System.Data.DataColumn x) => {return new DataColumn(x);}).ToArray<DataColumn>();
+                return this._datarelation.ParentColumns.Select(x => new DataColumn(x)).ToArray();
 			}
 		}
 
@@ -181,7 +181,7 @@ namespace Crestron.SimplSharp.CrestronData
                 // The parent and child arrays are mapped element by element in order, so their
                 // lengths and order must match as the underlying relation requires. A null array
                 // throws within the try.
-                this._datarelation = new global::System.Data.DataRelation(relationName, parentColumns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>(), childColumns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>());
+                this._datarelation = new global::System.Data.DataRelation(relationName, parentColumns.Select(x => x._datacolumn).ToArray(), childColumns.Select(x => x._datacolumn).ToArray());
 			}
 			catch (global::System.Exception ex)
 			{
@@ -205,7 +205,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			try
 			{
-                this._datarelation = new global::System.Data.DataRelation(relationName, parentColumns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>(), childColumns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>(), createConstraints);
+                this._datarelation = new global::System.Data.DataRelation(relationName, parentColumns.Select(x => x._datacolumn).ToArray(), childColumns.Select(x => x._datacolumn).ToArray(), createConstraints);
 			}
 			catch (global::System.Exception ex)
 			{

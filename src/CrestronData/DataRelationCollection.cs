@@ -173,7 +173,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			try
 			{
-                return this.RetrieveRelationFromDictionary(this._datarelationcollection.Add(parentColumns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>(), childColumns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>()));
+                return this.RetrieveRelationFromDictionary(this._datarelationcollection.Add(parentColumns.Select(x => x._datacolumn).ToArray(), childColumns.Select(x => x._datacolumn).ToArray()));
 			}
 			catch (global::System.Exception ex)
 			{
@@ -190,7 +190,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			try
 			{
-                return this.RetrieveRelationFromDictionary(this._datarelationcollection.Add(name, parentColumns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>(), childColumns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>()));
+                return this.RetrieveRelationFromDictionary(this._datarelationcollection.Add(name, parentColumns.Select(x => x._datacolumn).ToArray(), childColumns.Select(x => x._datacolumn).ToArray()));
 			}
 			catch (global::System.Exception ex)
 			{
@@ -207,7 +207,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			try
 			{
-                return this.RetrieveRelationFromDictionary(this._datarelationcollection.Add(name, parentColumns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>(), childColumns.Select((DataColumn x) => {return x._datacolumn;}).ToArray<global::System.Data.DataColumn>(), createConstraints));
+                return this.RetrieveRelationFromDictionary(this._datarelationcollection.Add(name, parentColumns.Select(x => x._datacolumn).ToArray(), childColumns.Select(x => x._datacolumn).ToArray(), createConstraints));
 			}
 			catch (global::System.Exception ex)
 			{
@@ -238,7 +238,7 @@ namespace Crestron.SimplSharp.CrestronData
 				this.HashTableCriticalSection.Enter();
                 // A null array is passed through as null instead of failing in Select, and the
                 // loop below is then skipped.
-                this._datarelationcollection.AddRange((relations == null ? null : relations.Select((DataRelation x) => {return x._datarelation;}).ToArray<global::System.Data.DataRelation>()));
+                this._datarelationcollection.AddRange((relations == null ? null : relations.Select(x => x._datarelation).ToArray()));
 				if (relations != null)
 				{
 					for (int i = 0; i < relations.Length; i++)
@@ -295,7 +295,7 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			global::System.Data.DataRelation[] array2 = new global::System.Data.DataRelation[this._datarelationcollection.Count];
             this._datarelationcollection.CopyTo(array2, 0);
-            array2.Select((global::System.Data.DataRelation x) => {return this.RetrieveRelationFromDictionary(x);}).ToArray<DataRelation>().CopyTo(array, index);
+            array2.Select(x => this.RetrieveRelationFromDictionary(x)).ToArray().CopyTo(array, index);
 		}
 
 		public override IEnumerator GetEnumerator()

@@ -145,8 +145,7 @@ namespace Crestron.SimplSharp.CrestronData
             // and 4 keep what they held.
             _datarowcollection.CopyTo(databaseDataRow, 0);
 
-            System.Linq.Enumerable.ToArray<DataRow>(from x in databaseDataRow
-                                                    select RetrieveRowFromDictionary(x)).CopyTo(array, index);
+            databaseDataRow.Select(x => RetrieveRowFromDictionary(x)).ToArray().CopyTo(array, index);
         }
 
         public DataRow Find(object key)
