@@ -295,13 +295,13 @@ namespace Crestron.SimplSharp.CrestronData
 				HashTableCriticalSection.Enter();
 				// The keys are copied first because removing from a Dictionary while enumerating
 				// its Keys would throw.
-				var coll_keys = new List<System.Data.Constraint>(_constraints.Keys);
-				for (var i = 0; i < coll_keys.Count; i++)
+				var keys = new List<System.Data.Constraint>(_constraints.Keys);
+				for (var i = 0; i < keys.Count; i++)
 				{
 					// The linear IndexOf scan per key makes pruning cost keys times constraints.
-					if (_constraintcollection.IndexOf(coll_keys[i]) == -1)
+					if (_constraintcollection.IndexOf(keys[i]) == -1)
 					{
-						_constraints.Remove(coll_keys[i]);
+						_constraints.Remove(keys[i]);
 					}
 				}
 			}

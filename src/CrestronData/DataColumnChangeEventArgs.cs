@@ -32,9 +32,9 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public DataColumn Column {
 			get {
-				System.Data.DataColumn _temp_object = _datacolumnchangeeventargs.Column;
+				System.Data.DataColumn column = _datacolumnchangeeventargs.Column;
 				
-				return _temp_object == null ? null : new DataColumn(_temp_object);
+				return column == null ? null : new DataColumn(column);
 			}
 		}
 

@@ -277,9 +277,9 @@ namespace Crestron.SimplSharp.CrestronData
 		/// </summary>
 		public void CopyTo(DataColumn[] array, int index)
 		{
-			global::System.Data.DataColumn[] array2 = new global::System.Data.DataColumn[this._datacolumncollection.Count];
-            this._datacolumncollection.CopyTo(array2, 0);
-            array2.Select(x => this.RetrieveColumnFromDictionary(x)).ToArray().CopyTo(array, index);
+			global::System.Data.DataColumn[] innerColumns = new global::System.Data.DataColumn[this._datacolumncollection.Count];
+            this._datacolumncollection.CopyTo(innerColumns, 0);
+            innerColumns.Select(x => this.RetrieveColumnFromDictionary(x)).ToArray().CopyTo(array, index);
 		}
 
 		public override IEnumerator GetEnumerator()

@@ -293,9 +293,9 @@ namespace Crestron.SimplSharp.CrestronData
 		/// </summary>
 		public void CopyTo(DataRelation[] array, int index)
 		{
-			global::System.Data.DataRelation[] array2 = new global::System.Data.DataRelation[this._datarelationcollection.Count];
-            this._datarelationcollection.CopyTo(array2, 0);
-            array2.Select(x => this.RetrieveRelationFromDictionary(x)).ToArray().CopyTo(array, index);
+			global::System.Data.DataRelation[] innerRelations = new global::System.Data.DataRelation[this._datarelationcollection.Count];
+            this._datarelationcollection.CopyTo(innerRelations, 0);
+            innerRelations.Select(x => this.RetrieveRelationFromDictionary(x)).ToArray().CopyTo(array, index);
 		}
 
 		public override IEnumerator GetEnumerator()

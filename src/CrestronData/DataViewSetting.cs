@@ -35,11 +35,11 @@ namespace Crestron.SimplSharp.CrestronData
 		public Boolean ApplyDefaultSort { get; set; }
 		public DataViewManager DataViewManager {
 			get {
-				System.Data.DataViewManager _temp_object = _dataviewsetting.DataViewManager;
+				System.Data.DataViewManager manager = _dataviewsetting.DataViewManager;
 				
 				// Each read creates a new wrapper, so two reads give different objects around the
 				// same manager.
-				return _temp_object == null ? null : new DataViewManager(_temp_object);
+				return manager == null ? null : new DataViewManager(manager);
 			}
 		}
 
@@ -60,12 +60,12 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public DataTable Table {
 			get {
-				System.Data.DataTable _temp_object = _dataviewsetting.Table;
+				System.Data.DataTable table = _dataviewsetting.Table;
 				
-				if (_temp_object == null)
+				if (table == null)
 					return null;
 					
-				return new DataTable(_temp_object);
+				return new DataTable(table);
 			}
 		}
 
@@ -113,9 +113,9 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public virtual DataViewSetting this[System.Int32 index] {
 			get {
-				System.Data.DataViewSetting _temp_object = _dataviewsettingcollection[index];
+				System.Data.DataViewSetting setting = _dataviewsettingcollection[index];
 				
-				return _temp_object == null ? null : new DataViewSetting(_temp_object);
+				return setting == null ? null : new DataViewSetting(setting);
 			}
 			// A null value throws NullReferenceException because the wrapper is unwrapped before
 			// assignment.
@@ -124,9 +124,9 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public virtual DataViewSetting this[System.String tableName] {
 			get {
-				System.Data.DataViewSetting _temp_object = _dataviewsettingcollection[tableName];
+				System.Data.DataViewSetting setting = _dataviewsettingcollection[tableName];
 				
-				return _temp_object == null ? null : new DataViewSetting(_temp_object);
+				return setting == null ? null : new DataViewSetting(setting);
 			}
 		}
 
@@ -136,10 +136,10 @@ namespace Crestron.SimplSharp.CrestronData
 		/// copies the result into the target from index on.
 		/// </summary>
 		public void CopyTo(DataViewSetting[] ar, System.Int32 index) {
-			System.Data.DataViewSetting[] _temp_object = new System.Data.DataViewSetting[_dataviewsettingcollection.Count];
+			System.Data.DataViewSetting[] settings = new System.Data.DataViewSetting[_dataviewsettingcollection.Count];
 			
-    		_dataviewsettingcollection.CopyTo(_temp_object, 0);
-			_temp_object.Select(x => new DataViewSetting(x)).ToArray().CopyTo(ar, index);
+    		_dataviewsettingcollection.CopyTo(settings, 0);
+			settings.Select(x => new DataViewSetting(x)).ToArray().CopyTo(ar, index);
 		}
 		public System.Collections.IEnumerator GetEnumerator() { return new DataViewSettingEnumerator(_dataviewsettingcollection.GetEnumerator()); }
 

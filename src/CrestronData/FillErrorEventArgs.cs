@@ -36,9 +36,9 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public DataTable DataTable {
 			get {
-				System.Data.DataTable _temp_object = _fillerroreventargs.DataTable;
+				System.Data.DataTable table = _fillerroreventargs.DataTable;
 				
-				return _temp_object == null ? null : new DataTable(_temp_object);
+				return table == null ? null : new DataTable(table);
 			}
 		}
 

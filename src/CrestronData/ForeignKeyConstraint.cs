@@ -184,11 +184,11 @@ namespace Crestron.SimplSharp.CrestronData
 			set { _foreignkeyconstraint.UpdateRule = (System.Data.Rule)value; }
 		}
 
-		public override bool Equals(object key)
+		public override bool Equals(object obj)
 		{
 			// Equality and hashing follow the inner constraint, so a wrapper equals any wrapper
 			// of the same constraint.
-			return key is Constraint && _foreignkeyconstraint.Equals(((Constraint)key).InnerObject);
+			return obj is Constraint && _foreignkeyconstraint.Equals(((Constraint)obj).InnerObject);
 		}
 
 		public override int GetHashCode()

@@ -40,9 +40,9 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public IDbConnection Connection {
 			get {
-				System.Data.IDbConnection _temp_object = _idbcommand.Connection;
+				System.Data.IDbConnection connection = _idbcommand.Connection;
 				
-				return _temp_object == null ? null : new IDbConnectionImpl(_temp_object);
+				return connection == null ? null : new IDbConnectionImpl(connection);
 			}
 			// Null clears the connection; any other value is unwrapped through InnerObject, so it
 			// must wrap a System.Data.IDbConnection or the cast throws.
@@ -57,9 +57,9 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public IDbTransaction Transaction {
 			get {
-				System.Data.IDbTransaction _temp_object = _idbcommand.Transaction;
+				System.Data.IDbTransaction transaction = _idbcommand.Transaction;
 				
-				return _temp_object == null ? null : new IDbTransactionImpl(_temp_object);
+				return transaction == null ? null : new IDbTransactionImpl(transaction);
 			}
 			// Null clears the transaction; any other value must wrap a System.Data.IDbTransaction.
 			set { _idbcommand.Transaction = (value == null ? null : (System.Data.IDbTransaction)value.InnerObject); }

@@ -35,9 +35,9 @@ namespace Crestron.SimplSharp.CrestronData
 
 		public DataTable Table {
 			get {
-				System.Data.DataTable _temp_object = _mergefailedeventargs.Table;
+				System.Data.DataTable table = _mergefailedeventargs.Table;
 				
-				return _temp_object == null ? null : new DataTable(_temp_object);
+				return table == null ? null : new DataTable(table);
 			}
 		}
 

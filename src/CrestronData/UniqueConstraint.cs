@@ -124,10 +124,10 @@ namespace Crestron.SimplSharp.CrestronData
 			}
 		}
 
-		public override bool Equals(object key2)
+		public override bool Equals(object obj)
 		{
 			// Comparison is against the other wrapper's inner constraint.
-			return key2 is Constraint && _uniqueconstraint.Equals(((Constraint)key2).InnerObject);
+			return obj is Constraint && _uniqueconstraint.Equals(((Constraint)obj).InnerObject);
 		}
 
 		public override int GetHashCode()

@@ -305,9 +305,7 @@ namespace Crestron.SimplSharp.SQLite
                     connStr += "=";
                 }
 
-                string subStr = newStr;
-
-                connStr += subStr;
+                connStr += newStr;
                 firstPair = false;
             }
 
@@ -356,9 +354,7 @@ namespace Crestron.SimplSharp.SQLite
                     connStr += "=";
                 }
 
-                string subStr = newStr;
-
-                connStr += subStr;
+                connStr += newStr;
                 firstPair = false;
             }
 

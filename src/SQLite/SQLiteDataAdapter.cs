@@ -111,12 +111,12 @@ namespace Crestron.SimplSharp.SQLite
          foreach (string t in strSplit)
          {
             // Working copy. It can be rewritten by reference without altering the loop variable t.
-            string hello = t;
+            string workingCopy = t;
             if (nextPath)
             {
                // In the example above, the whole piece "C:\a.db;Version" is passed here, including
                // the text after ';' that names the next key.
-               CrestronIO.Program0HiddenDirAndFileSystemHandling.AdjustPathForMono(ref hello);
+               CrestronIO.Program0HiddenDirAndFileSystemHandling.AdjustPathForMono(ref workingCopy);
                nextPath = false;
             }
 
@@ -125,7 +125,7 @@ namespace Crestron.SimplSharp.SQLite
             if (t.IndexOf("Data source", StringComparison.InvariantCultureIgnoreCase)>=0) nextPath = true;
             // Add the "=" back and append
             if (firstElement == false) sToGoTo += "=";
-            sToGoTo += hello;
+            sToGoTo += workingCopy;
             firstElement = false;
          }
          try
@@ -161,12 +161,12 @@ namespace Crestron.SimplSharp.SQLite
          // Make the needed changes for Mono
          foreach (string t in strSplit)
          {
-            string hello = t;
+            string workingCopy = t;
             if (nextPath)
             {
                // The adjusted value includes everything up to the next '='. See the example in the
                // other overload.
-               CrestronIO.Program0HiddenDirAndFileSystemHandling.AdjustPathForMono(ref hello);
+               CrestronIO.Program0HiddenDirAndFileSystemHandling.AdjustPathForMono(ref workingCopy);
                nextPath = false;
             }
 
@@ -174,7 +174,7 @@ namespace Crestron.SimplSharp.SQLite
             if (t.IndexOf("Data source", StringComparison.InvariantCultureIgnoreCase) >= 0) nextPath = true;
             // Add the "=" back and append
             if (firstElement == false) sToGoTo += "=";
-            sToGoTo += hello;
+            sToGoTo += workingCopy;
             firstElement = false;
          }
          try

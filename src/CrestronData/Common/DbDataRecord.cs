@@ -409,9 +409,7 @@ namespace Crestron.SimplSharp.CrestronData.Common
         {
             // Kept in step with operator ==, so Equals and == agree for any two non-null wrappers.
             // A wrapper never equals an IDataRecord passed directly, only another DbDataRecord.
-            bool retVal = (obj is DbDataRecord && ReferenceEquals(this._dbdatarecord, ((DbDataRecord)obj)._dbdatarecord));
-
-            return retVal;
+            return obj is DbDataRecord && ReferenceEquals(this._dbdatarecord, ((DbDataRecord)obj)._dbdatarecord);
         }
     }
 }
