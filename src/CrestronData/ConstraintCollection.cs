@@ -199,9 +199,9 @@ namespace Crestron.SimplSharp.CrestronData
 		{
 			// The temporary array holds just the constraints; their cached wrappers, of the
 			// foreign-key or unique subclass, go to the target from index on.
-			var a = new System.Data.Constraint[_constraintcollection.Count];
-			_constraintcollection.CopyTo(a, 0);
-			a.Select(x => RetrieveConstraintFromDictionary(x)).ToArray().CopyTo(array, index);
+			var innerConstraints = new System.Data.Constraint[_constraintcollection.Count];
+			_constraintcollection.CopyTo(innerConstraints, 0);
+			innerConstraints.Select(x => RetrieveConstraintFromDictionary(x)).ToArray().CopyTo(array, index);
 		}
 
 		public int IndexOf(Constraint constraint)

@@ -457,9 +457,8 @@ namespace Crestron.SimplSharp.SQLite
          }
          set
          {
-            // Converted through int, so the platform and System.Data enums must share member
-            // values.
-            _sqlitedataadapter.MissingMappingAction = (MissingMappingAction)(int)value;
+            // Cast by value, so the platform and System.Data enums must share member values.
+            _sqlitedataadapter.MissingMappingAction = (MissingMappingAction)value;
          }
       }
       //////////////////////////////////////////////////////////
@@ -476,8 +475,8 @@ namespace Crestron.SimplSharp.SQLite
          }
          set
          {
-            // Same numeric conversion through int as MissingMappingAction.
-            _sqlitedataadapter.MissingSchemaAction = (MissingSchemaAction)(int)value;
+            // Same cast by value as MissingMappingAction.
+            _sqlitedataadapter.MissingSchemaAction = (MissingSchemaAction)value;
          }
       }
       //////////////////////////////////////////////////////////
