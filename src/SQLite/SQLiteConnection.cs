@@ -44,9 +44,6 @@ namespace Crestron.SimplSharp.SQLite
 				// library's original type.
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public SQLiteConnection(string connectionString) : this(connectionString, false)
 		{
@@ -101,9 +98,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		/// <summary>
 		/// Builds a new inner connection from the other wrapper's inner connection. Throws if
@@ -118,9 +112,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 
@@ -187,9 +178,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public Dictionary<string, object> GetTypeMappings()
 		{
@@ -200,9 +188,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public int AddTypeMapping(string typeName, DbType dataType, bool primary)
 		{
@@ -212,9 +197,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 
@@ -241,9 +223,6 @@ namespace Crestron.SimplSharp.SQLite
 				{
 					throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 				}
-				finally
-				{
-				}
 			}
 		}
 		/// <summary>
@@ -259,9 +238,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 		/// <summary>
@@ -288,9 +264,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public SQLiteTransaction BeginTransaction()
 		{
@@ -300,9 +273,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 
@@ -315,9 +285,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public override void Close()
 		{
@@ -328,9 +295,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public override string ConnectionString
 		{
@@ -340,7 +304,7 @@ namespace Crestron.SimplSharp.SQLite
 			}
 			set
 			{
-				_sqliteconnection.ConnectionString = (value);
+				_sqliteconnection.ConnectionString = value;
 			}
 		}
 		public SQLiteCommand CreateCommand()
@@ -351,9 +315,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 		public override string DataSource
@@ -383,9 +344,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public void LoadExtension(string fileName, string procName)
 		{
@@ -395,9 +353,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 
@@ -416,9 +371,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 		/// <summary>
@@ -439,9 +391,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public int DefaultTimeout
 		{
@@ -451,7 +400,7 @@ namespace Crestron.SimplSharp.SQLite
 			}
 			set
 			{
-				_sqliteconnection.DefaultTimeout = (value);
+				_sqliteconnection.DefaultTimeout = value;
 			}
 		}
 		public bool ParseViaFramework
@@ -462,7 +411,7 @@ namespace Crestron.SimplSharp.SQLite
 			}
 			set
 			{
-				_sqliteconnection.ParseViaFramework = (value);
+				_sqliteconnection.ParseViaFramework = value;
 			}
 		}
 		public SQLiteConnectionFlags Flags
@@ -473,7 +422,7 @@ namespace Crestron.SimplSharp.SQLite
 			}
 			set
 			{
-				_sqliteconnection.Flags = (value);
+				_sqliteconnection.Flags = value;
 			}
 		}
 		public bool OwnHandle
@@ -505,9 +454,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 		public int Changes
@@ -547,9 +493,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public void ReleaseMemory()
 		{
@@ -560,9 +503,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public static SQLiteErrorCode ReleaseMemory(int nBytes, bool reset, bool compact, ref int nFree, ref bool resetOk, ref uint nLargest)
 		{
@@ -572,9 +512,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 		public static SQLiteErrorCode SetMemoryStatus(bool value)
@@ -657,9 +594,6 @@ namespace Crestron.SimplSharp.SQLite
 				{
 					throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 				}
-				finally
-				{
-				}
 			}
 		}
 		public SQLiteErrorCode Shutdown()
@@ -671,9 +605,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public static void Shutdown(bool directories, bool noThrow)
 		{
@@ -683,9 +614,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 		/// <summary>
@@ -704,9 +632,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public void LogMessage(int iErrCode, string zMessage)
 		{
@@ -716,9 +641,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 		public void ChangePassword(string newPassword) => _sqliteconnection.ChangePassword(newPassword);
@@ -736,9 +658,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 
 		public override DataTable GetSchema(string collectionName)
@@ -750,9 +669,6 @@ namespace Crestron.SimplSharp.SQLite
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
 			}
-			finally
-			{
-			}
 		}
 		public override DataTable GetSchema(string collectionName, string[] restrictionValues)
 		{
@@ -762,9 +678,6 @@ namespace Crestron.SimplSharp.SQLite
 			} catch (Exception ex)
 			{
 				throw crestronSQLData.SystemExceptionExtensions.LogAndProcessDataException(ex, "Exception in SQLite Data Provider.");
-			}
-			finally
-			{
 			}
 		}
 		SQLiteAuthorizerEventHandler _authorize;
