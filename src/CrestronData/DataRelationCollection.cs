@@ -238,7 +238,7 @@ namespace Crestron.SimplSharp.CrestronData
 				this.HashTableCriticalSection.Enter();
                 // A null array is passed through as null instead of failing in Select, and the
                 // loop below is then skipped.
-                this._datarelationcollection.AddRange((relations == null ? null : relations.Select(x => x._datarelation).ToArray()));
+                this._datarelationcollection.AddRange(relations == null ? null : relations.Select(x => x._datarelation).ToArray());
 				if (relations != null)
 				{
 					for (int i = 0; i < relations.Length; i++)
