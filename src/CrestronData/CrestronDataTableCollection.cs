@@ -84,7 +84,7 @@ namespace Crestron.SimplSharp.CrestronData
             if (_collectionchanged != null)
             {
                 // Subscribers receive this instance as the sender.
-                _collectionchanged((sender == null ? null : this), e);
+                _collectionchanged(sender == null ? null : this, e);
             }
         }
         public event CollectionChangeEventHandler CollectionChanged
@@ -120,7 +120,7 @@ namespace Crestron.SimplSharp.CrestronData
         {
             if (_collectionchanging != null)
             {
-                _collectionchanging((sender == null ? null : this), e);
+                _collectionchanging(sender == null ? null : this, e);
             }
         }
         public event CollectionChangeEventHandler CollectionChanging

@@ -118,7 +118,7 @@ namespace Crestron.SimplSharp.CrestronData
 			 global::System.ComponentModel.CollectionChangeEventHandler collectionChangeEventHandler = this._collectionchanged;
 			if (collectionChangeEventHandler != null)
 			{
-                collectionChangeEventHandler(((global::System.Data.DataColumnCollection)sender) == null ? null : this, e);
+                collectionChangeEventHandler(sender == null ? null : this, e);
 			}
 		}
 
